@@ -1,0 +1,478 @@
+using Microsoft.Win32;
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace NAMESPACE_VIEWER_EXE
+{
+	public static class Module
+	{
+		public static int totalNum;
+
+		public static void PreviewFile(string oFileName)
+		{
+			try
+			{
+				Process process = new Process();
+				process.StartInfo.FileName = oFileName;
+				process.StartInfo.CreateNoWindow = true;
+				process.StartInfo.UseShellExecute = true;
+				process.Start();
+			}
+			catch
+			{
+			}
+		}
+
+		/// <summary>
+		/// Returns the drive of the system folder, e.g. "C:", or "NONE" if that fails.
+		/// </summary>
+		public static string GetSourceFolder()
+		{
+			string text = "NONE";
+			try
+			{
+				string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.System);
+				return folderPath.Substring(0, 2);
+			}
+			catch
+			{
+				return "NONE";
+			}
+		}
+
+		/// <summary>
+		/// A stored "Target Drive" wins. Otherwise the first fixed drive that is not the system
+		/// drive and not labelled as the recovery volume is chosen and saved. Returns "NONE" if no
+		/// drive qualifies.
+		/// </summary>
+		public static string GetTargetFolder()
+		{
+			string text = "NONE";
+			string text2 = "NONE";
+			try
+			{
+				RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("Software").CreateSubKey("DrariLix\\RansomShield");
+				text = registryKey.GetValue("Target Drive", "NONE").ToString().Trim();
+				if (text.Equals("NONE"))
+				{
+					string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.System);
+					string text3 = folderPath.Substring(0, 2);
+					DriveInfo[] drives = DriveInfo.GetDrives();
+					foreach (DriveInfo driveInfo in drives)
+					{
+						// Reading a label can throw on a drive that isn't ready; text2 then keeps
+						// the previous drive's label.
+						try
+						{
+							text2 = driveInfo.VolumeLabel.Trim();
+						}
+						catch
+						{
+						}
+						if (string.Compare(text2, "HP_RECOVERY", ignoreCase: true) != 0 && driveInfo.Name.Substring(0, 2) != text3 && driveInfo.DriveType == DriveType.Fixed)
+						{
+							text = driveInfo.Name.Substring(0, 2);
+							try
+							{
+								// Reading free space probes the drive; if it throws, "NONE" is
+								// what gets saved.
+								_ = driveInfo.TotalFreeSpace;
+							}
+							catch
+							{
+								text = "NONE";
+							}
+							registryKey.SetValue("Target Drive", text);
+							return text;
+						}
+					}
+				}
+			}
+			catch
+			{
+				text = "NONE";
+			}
+			return text;
+		}
+
+		/// <summary>
+		/// Builds the extension list from four registry values. The first three get defaults
+		/// written back when empty; the append list may stay empty. Parts are joined with ';', so
+		/// an empty part leaves ";;".
+		/// </summary>
+		public static string GetBackupFilter()
+		{
+			string text = "";
+			string registryCurrentUser = GetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter MSOffice");
+			string registryCurrentUser2 = GetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter HANOffice");
+			string registryCurrentUser3 = GetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter Image");
+			string registryCurrentUser4 = GetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter Append");
+			registryCurrentUser = GetCleanedFilter(registryCurrentUser.Trim());
+			registryCurrentUser2 = GetCleanedFilter(registryCurrentUser2.Trim());
+			registryCurrentUser3 = GetCleanedFilter(registryCurrentUser3.Trim());
+			registryCurrentUser4 = GetCleanedFilter(registryCurrentUser4.Trim());
+			if (registryCurrentUser == "")
+			{
+				registryCurrentUser = "doc;docx;ppt;pptx;xls;xlsx;";
+				SetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter MSOffice", registryCurrentUser);
+			}
+			if (registryCurrentUser2 == "")
+			{
+				registryCurrentUser2 = "hwp;show;cell;";
+				SetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter HANOffice", registryCurrentUser2);
+			}
+			if (registryCurrentUser3 == "")
+			{
+				registryCurrentUser3 = "jpg;bmp;pcx;tga;tif;";
+				SetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter Image", registryCurrentUser3);
+			}
+			return registryCurrentUser + ";" + registryCurrentUser2 + ";" + registryCurrentUser3 + ";" + registryCurrentUser4;
+		}
+
+		/// <summary>
+		/// Entries are path fragments, most with a leading backslash; "Temporary Internet Files"
+		/// and ".tmp" have none.
+		/// </summary>
+		public static string[] GetBackupExceptFolder()
+		{
+			return new string[19]
+			{
+				"\\$Recycle.Bin",
+				"\\RECYCLER",
+				"\\Windows",
+				"\\AppData",
+				"\\ProgramData",
+				"\\Program Files",
+				"\\Program Files (x86)",
+				"\\#backup",
+				"\\#datacare",
+				"\\System Volume Information",
+				"\\Recovery",
+				"\\android-sdk-windows",
+				"Temporary Internet Files",
+				"\\HNC",
+				"\\MSOCache",
+				"\\History",
+				".tmp",
+				"\\TEMP",
+				"\\tmp"
+			};
+		}
+
+		/// <summary>
+		/// CreateSubKey creates the key if it is absent. A missing value makes ToString throw,
+		/// which is caught, so the result is "".
+		/// </summary>
+		public static string GetRegistryCurrentUser(string oKey, string oName)
+		{
+			string text = "";
+			RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(oKey);
+			try
+			{
+				text = registryKey.GetValue(oName).ToString();
+			}
+			catch
+			{
+			}
+			return text.Trim();
+		}
+
+		public static void SetRegistryCurrentUser(string oKey, string oName, string oValue)
+		{
+			RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(oKey);
+			try
+			{
+				registryKey.SetValue(oName, oValue);
+			}
+			catch
+			{
+			}
+		}
+
+		/// <summary>
+		/// Parses as Int16, so values outside -32768..32767 return oDefault.
+		/// </summary>
+		public static int GetIntegerFromString(string oNumber, int oDefault)
+		{
+			int result = oDefault;
+			try
+			{
+				return Convert.ToInt16(oNumber);
+			}
+			catch
+			{
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Each loop repeats until there is no match, because one Replace pass can leave a new
+		/// pair; e.g. ";;;" becomes ";;". Empty input throws in Substring and is returned
+		/// unchanged.
+		/// </summary>
+		public static string GetCleanedFilter(string oFilter)
+		{
+			try
+			{
+				while (oFilter.IndexOf(" ;") >= 0)
+				{
+					oFilter = oFilter.Replace(" ;", ";");
+				}
+				while (oFilter.IndexOf("; ") >= 0)
+				{
+					oFilter = oFilter.Replace("; ", ";");
+				}
+				while (oFilter.IndexOf(";;") >= 0)
+				{
+					oFilter = oFilter.Replace(";;", ";");
+				}
+				if (oFilter.Substring(0, 1) == ";")
+				{
+					oFilter = oFilter.Substring(1);
+				}
+				if (oFilter.Substring(oFilter.Length - 1, 1) == ";")
+				{
+					oFilter = oFilter.Substring(0, oFilter.Length - 1);
+				}
+			}
+			catch
+			{
+			}
+			return oFilter;
+		}
+
+		/// <summary>
+		/// Works depth-first so children go first. Delete fails on a non-empty directory, which is
+		/// then left in place. totalNum counts every directory removed, including dir itself.
+		/// </summary>
+		public static void DeleteEmptyDirs(DirectoryInfo dir)
+		{
+			DirectoryInfo[] directories = dir.GetDirectories();
+			foreach (DirectoryInfo dir2 in directories)
+			{
+				DeleteEmptyDirs(dir2);
+			}
+			try
+			{
+				dir.Delete();
+				totalNum++;
+			}
+			catch
+			{
+			}
+		}
+
+		/// <summary>
+		/// The result reflects existence after the attempt, so an existing directory gives true
+		/// even if creation threw.
+		/// </summary>
+		public static bool CreateDirectory(string oPath)
+		{
+			bool result = false;
+			try
+			{
+				Directory.CreateDirectory(oPath);
+			}
+			catch
+			{
+			}
+			try
+			{
+				if (Directory.Exists(oPath))
+				{
+					result = true;
+				}
+			}
+			catch
+			{
+			}
+			return result;
+		}
+
+		public static void DeleteDirectory(string oPath)
+		{
+			try
+			{
+				Directory.Delete(oPath, recursive: true);
+			}
+			catch
+			{
+			}
+		}
+
+		public static void CheckDeleteDirectory(string oPath)
+		{
+			bool flag = false;
+			try
+			{
+				flag = Directory.Exists(oPath);
+			}
+			catch
+			{
+			}
+			if (!flag)
+			{
+				return;
+			}
+			try
+			{
+				Directory.Delete(oPath, recursive: true);
+			}
+			catch
+			{
+			}
+		}
+
+		/// <summary>
+		/// Returns 0 when Delete did not throw, -1 otherwise.
+		/// </summary>
+		public static int DeleteFile(string oPath)
+		{
+			int result = -1;
+			try
+			{
+				File.Delete(oPath);
+				result = 0;
+			}
+			catch
+			{
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// The first line of the file holds the size as text. Returns -1 if the file is missing or
+		/// the line does not parse.
+		/// </summary>
+		public static long GetFileSizeFromInfoFile(string oFIle)
+		{
+			long result = -1L;
+			if (!File.Exists(oFIle))
+			{
+				return -1L;
+			}
+			try
+			{
+				TextReader textReader = new StreamReader(oFIle);
+				string text = textReader.ReadLine().Trim();
+				result = Convert.ToInt64(text);
+				textReader.Close();
+			}
+			catch
+			{
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// A stored name is the base64 of the name and the base64 of the extension, joined by '.'.
+		/// Each half is decoded separately.
+		/// </summary>
+		public static string FileNameDecoding(string oPath)
+		{
+			string result = "";
+			string oDirectory = "";
+			string oFileName = "";
+			string oFileFirstName = "";
+			string oFileLastName = "";
+			try
+			{
+				SplitFullFileName(oPath, ref oDirectory, ref oFileName, ref oFileFirstName, ref oFileLastName);
+				result = ModuleCrypt.Base64Decoding(oFileFirstName) + "." + ModuleCrypt.Base64Decoding(oFileLastName);
+			}
+			catch
+			{
+			}
+			return result;
+		}
+
+		public static string FileNameDecodingVersion(string oPath)
+		{
+			string result = "";
+			string oDirectory = "";
+			string oFileName = "";
+			string oFileFirstName = "";
+			string oFileLastName = "";
+			try
+			{
+				SplitFullFileName(oPath, ref oDirectory, ref oFileName, ref oFileFirstName, ref oFileLastName);
+				// Strips a trailing bracketed stamp, 16 characters as in the sample literal,
+				// before decoding.
+				string text = oFileFirstName.Substring(0, oFileFirstName.Length - "[20150407104059]".Length);
+				result = ModuleCrypt.Base64Decoding(text) + "." + ModuleCrypt.Base64Decoding(oFileLastName);
+			}
+			catch
+			{
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Splits at the last '\\' and then the last '.'; e.g. "a\\b.c.txt" gives directory "a",
+		/// first "b.c", last "txt". A name with no dot leaves the last part empty.
+		/// </summary>
+		public static void SplitFullFileName(string oPath, ref string oDirectory, ref string oFileName, ref string oFileFirstName, ref string oFileLastName)
+		{
+			string text = "";
+			string text2 = "";
+			string text3 = "";
+			string text4 = "";
+			try
+			{
+				int num = oPath.LastIndexOf('\\');
+				text = ((num == -1) ? "" : oPath.Substring(0, num));
+				text2 = oPath.Substring(num + 1);
+				num = text2.LastIndexOf('.');
+				if (num == -1)
+				{
+					text3 = text2;
+					text4 = "";
+				}
+				else
+				{
+					text3 = text2.Substring(0, num);
+					text4 = text2.Substring(num + 1);
+				}
+				oDirectory = text;
+				oFileName = text2;
+				oFileFirstName = text3;
+				oFileLastName = text4;
+			}
+			catch
+			{
+				oDirectory = "";
+				oFileName = text2;
+				oFileFirstName = "";
+				oFileLastName = "";
+			}
+		}
+
+		public static void SplitFileName(string oFileName, ref string oFileFirstName, ref string oFileLastName)
+		{
+			try
+			{
+				int num = oFileName.LastIndexOf('.');
+				string value;
+				string value2;
+				if (num == -1)
+				{
+					value = oFileName;
+					value2 = "";
+				}
+				else
+				{
+					value = oFileName.Substring(0, num);
+					value2 = oFileName.Substring(num + 1);
+				}
+				oFileFirstName = value;
+				oFileLastName = value2;
+			}
+			catch
+			{
+				oFileFirstName = "";
+				oFileLastName = "";
+			}
+		}
+	}
+}

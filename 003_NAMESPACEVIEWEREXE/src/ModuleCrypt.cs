@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Windows.Forms;
+
+namespace NAMESPACE_VIEWER_EXE
+{
+	public static class ModuleCrypt
+	{
+		/// <summary>
+		/// '/' becomes "^_^" so the result can be used in a file name; Base64Decoding reverses
+		/// this. Returns "*" on failure.
+		/// </summary>
+		public static string Base64Encoding(string oEncodingText)
+		{
+			try
+			{
+				Encoding utF = Encoding.UTF8;
+				byte[] bytes = utF.GetBytes(oEncodingText);
+				string text = Convert.ToBase64String(bytes);
+				return text.Replace("/", "^_^");
+			}
+			catch (Exception ex)
+			{
+				// The error is shown only when this marker file exists.
+				if (File.Exists("C:\\databackup.ini"))
+				{
+					MessageBox.Show(ex.Message + "\r\n\r\n" + oEncodingText);
+				}
+				return "*";
+			}
+		}
+
+		public static string Base64Decoding(string oDecodingText)
+		{
+			try
+			{
+				Encoding utF = Encoding.UTF8;
+				string text = oDecodingText;
+				text = text.Replace("^_^", "/");
+				byte[] bytes = Convert.FromBase64String(text);
+				string @string = utF.GetString(bytes);
+				return @string;
+			}
+			catch (Exception ex)
+			{
+				if (File.Exists("C:\\databackup.ini"))
+				{
+					MessageBox.Show(ex.Message + "\r\n\r\n" + oDecodingText);
+				}
+				return "*";
+			}
+		}
+
+		public static void Base128EncryptFile(string srcPath, string destPath, string encryptionKey, int salt)
+		{
+			// Key and IV come from one PBKDF2 stream, built from the password and the salt digits
+			// in UTF-16: first 32 key bytes, then 16 IV bytes. Decryption must repeat this order
+			// exactly.
+			DeriveBytes deriveBytes = new Rfc2898DeriveBytes(encryptionKey, Encoding.Unicode.GetBytes(salt.ToString()));
+			using (SymmetricAlgorithm symmetricAlgorithm = new RijndaelManaged())
+			{
+				symmetricAlgorithm.BlockSize = 128;
+				symmetricAlgorithm.KeySize = 256;
+				symmetricAlgorithm.Key = deriveBytes.GetBytes(symmetricAlgorithm.KeySize >> 3);
+				symmetricAlgorithm.IV = deriveBytes.GetBytes(symmetricAlgorithm.BlockSize >> 3);
+				symmetricAlgorithm.Mode = CipherMode.CBC;
+				using FileStream fileStream = new FileStream(destPath, FileMode.Create);
+				using ICryptoTransform cryptoTransform = symmetricAlgorithm.CreateEncryptor();
+				using CryptoStream stream = new CryptoStream(fileStream, cryptoTransform, CryptoStreamMode.Write);
+				using FileStream fileStream2 = new FileStream(srcPath, FileMode.Open);
+				// The CryptoStream is disposed before the destination stream, so the final padded
+				// block is written.
+				int value;
+				while ((value = fileStream2.ReadByte()) != -1)
+				{
+					stream.WriteByte((byte)value);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Mirror of encryption. The same key, salt and derivation order are needed, or the padding
+		/// check throws.
+		/// </summary>
+		public static void Base128DecryptFile(string srcPath, string destPath, string encryptionKey, int salt)
+		{
+			DeriveBytes deriveBytes = new Rfc2898DeriveBytes(encryptionKey, Encoding.Unicode.GetBytes(salt.ToString()));
+			using (SymmetricAlgorithm symmetricAlgorithm = new RijndaelManaged())
+			{
+				symmetricAlgorithm.BlockSize = 128;
+				symmetricAlgorithm.KeySize = 256;
+				symmetricAlgorithm.Key = deriveBytes.GetBytes(symmetricAlgorithm.KeySize >> 3);
+				symmetricAlgorithm.IV = deriveBytes.GetBytes(symmetricAlgorithm.BlockSize >> 3);
+				symmetricAlgorithm.Mode = CipherMode.CBC;
+				using FileStream fileStream = new FileStream(srcPath, FileMode.Open);
+				using FileStream fileStream2 = new FileStream(destPath, FileMode.Create);
+				using ICryptoTransform cryptoTransform = symmetricAlgorithm.CreateDecryptor();
+				using CryptoStream stream = new CryptoStream(fileStream, cryptoTransform, CryptoStreamMode.Read);
+				int value;
+				while ((value = stream.ReadByte()) != -1)
+				{
+					fileStream2.WriteByte((byte)value);
+				}
+			}
+		}
+	}
+}
