@@ -8,7 +8,7 @@ using System.Security.Cryptography;
 
 namespace NAMESPACE_TRAY_EXE
 {
-    class AppLog
+    public class AppLog
     {
         private string strLogPath = "";
         private string strLogFile = "";
@@ -125,7 +125,18 @@ namespace NAMESPACE_TRAY_EXE
         public bool setLogLine(string strMessage)
         {
             bool bRes = true;
-
+            try
+            {
+                lock (this)
+                {
+                    m_writer.WriteLine(getDateTime() + " " + strMessage);
+                    m_writer.Flush();
+                }
+            }
+            catch
+            {
+                bRes = false;
+            }
             return bRes;
         }
     }

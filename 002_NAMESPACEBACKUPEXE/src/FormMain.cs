@@ -91,13 +91,11 @@ namespace NAMESPACE_BACKUP_EXE
                 if (BACKUP_TARGET_DRIVENAME == "NONE")
                 {
                     BACKUP_TARGET = strSystemDrive;
+                    BACKUP_TARGET_DRIVENAME = strSystemDrive;
                 }
-                else
-                {
-                    // Backups land under this root, e.g. "D:" becomes
-                    // "D:\#backupx\#schedule\#drive\Drive-C" for drive C.
-                    PATH_TARGET_DRIVE = BACKUP_TARGET_DRIVENAME + @"\#backupx\#schedule\#drive";
-                }
+                // Backups land under this root, e.g. "D:" becomes
+                // "D:\#backupx\#schedule\#drive\Drive-C" for drive C.
+                PATH_TARGET_DRIVE = BACKUP_TARGET_DRIVENAME + @"\#backupx\#schedule\#drive";
                 
                 // Without a target the schedule thread is never started. The "CHECK" argument only
                 // decides whether the user is told.

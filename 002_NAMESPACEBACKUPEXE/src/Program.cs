@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Threading;
 
 using Microsoft.Win32;
+using NAMESPACE_TRAY_EXE;
 
 namespace NAMESPACE_BACKUP_EXE
 {

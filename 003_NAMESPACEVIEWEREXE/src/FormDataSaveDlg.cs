@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using Microsoft.Win32;
+using NAMESPACE_TRAY_EXE;
 
 namespace NAMESPACE_VIEWER_EXE
 {
@@ -48,7 +49,7 @@ namespace NAMESPACE_VIEWER_EXE
         /// it after the worker has ended.
         /// </summary>
         private bool G_Exception;
-        private NAMESPACE_VIEWER_EXE.mitetia.DrariLixModule estModule;
+        private NAMESPACE_TRAY_EXE.mitetia.DrariLixModule estModule;
         private FormMain m_referenceForm;
         //Progress bar customize  No.57
         private ProgressBar prgBarRestore_ = new ProgressBarEx();
@@ -87,7 +88,7 @@ namespace NAMESPACE_VIEWER_EXE
         }
 
         private void FormSaveDialog_Load(object sender, EventArgs e) {
-            this.estModule = new NAMESPACE_VIEWER_EXE.mitetia.DrariLixModule();
+            this.estModule = new NAMESPACE_TRAY_EXE.mitetia.DrariLixModule();
             this.Check_Product_Type();
             // In SCHEDULE and REALTIME modes, the destination last used for that mode is loaded
             // from HKCU, and btnRun_Click writes it back under the same value name.

@@ -8,6 +8,7 @@ using System.Drawing;
 
 
 using NAMESPACE_VIEWER_EXE;
+using NAMESPACE_TRAY_EXE;
 using System.Collections.Generic;
 
 namespace NAMESPACE_VIEWER_EXE
@@ -127,6 +128,14 @@ namespace NAMESPACE_VIEWER_EXE
                 AppLog.Instance().setLogLine("RealTime Data");
 
                 this.Text = "데이터 뷰어 - 실시간백업";
+
+                // REALTIME_C and REALTIME_D have no drive combo box to build the tree.
+                if (P_COMMAND_LINE != "REALTIME")
+                {
+                    OnlyOne = false;
+                    POP_ROOT(G_TARGETSYNC);
+                    OnlyOne = true;
+                }
             }
             //---------------------------------
             // Normal
@@ -999,9 +1008,9 @@ namespace NAMESPACE_VIEWER_EXE
                 string tPath = this.G_SELECTED_SYNCPATH;
                 string tFolderName = this.GetFileName(tPath);
 
-                // The same root check as in delete: a last segment of "#sync" cannot be restored
+                // The same root check as in delete: the backup area's root cannot be restored
                 // as a folder.
-                if (tFolderName.ToLower() == "#sync")
+                if (tPath == G_TARGETSYNC)
                 {
                     MessageBox.Show("루트 폴더는 선택할 수 없습니다.", "알림 메시지", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
@@ -1087,9 +1096,8 @@ namespace NAMESPACE_VIEWER_EXE
                     string tPathVersion = tPath.Replace(G_TARGETSYNC,G_TARGETVER);
                     string tFolderName = this.GetFileName(tPath);
 
-                    // A folder whose last path segment is "#sync", in any case, counts as the root
-                    // and is refused.
-                    if (tFolderName.ToLower() == "#sync")
+                    // The backup area's root (#sync_x, or #drive for the schedule) is refused.
+                    if (tPath == G_TARGETSYNC)
                     {
                         MessageBox.Show("루트 폴더는 삭제할 수 없습니다.", "알림 메시지", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         return;

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using NAMESPACE_TRAY_EXE;
 
 namespace NAMESPACE_VIEWER_EXE
 {
