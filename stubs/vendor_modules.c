@@ -21,7 +21,7 @@ typedef int BOOL;
 enum { MODULE_NONE, MODULE_ALCMPROXY, MODULE_ALSTS, MODULE_ALUPDATE, MODULE_ALAD, MODULE_COUNT };
 static const char *const module_names[MODULE_COUNT] = { "", "ALCMProxy.dll", "ALSTS.dll", "ALUpdate.dll", "ALAD.dll" };
 
-/* A path such as "RansomShield\ALAD.dll" is matched by its file name, without case. */
+/* A path such as "<folder>\ALAD.dll" is matched by its file name, without case. */
 static intptr_t module_handle(const char *path)
 {
     const char *name;

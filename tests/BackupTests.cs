@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using NAMESPACE_BACKUP_EXE;
 using Xunit;
@@ -40,7 +41,7 @@ namespace DataBackup.Tests
         }
 
         [Fact]
-        public void WithoutTargetOnlyCheckSaysSoAndNothingStarts()
+        public void WithoutTargetOnlyCheckSaysSoAndTheExitTimerEndsBoth()
         {
             FormMain check = new FormMain("CHECK");
             check.Show();
@@ -50,6 +51,27 @@ namespace DataBackup.Tests
             Assert.Equal(new[] { "타겟 드라이브가 존재하지 않습니다." }, Boxes.Texts);
             Assert.Null(Get(check, "ScheduleBackupThread"));
             Assert.Null(Get(schedule, "ScheduleBackupThread"));
+            Assert.True(((System.Windows.Forms.Timer)Get(check, "timerExit")).Enabled);
+            Assert.True(((System.Windows.Forms.Timer)Get(schedule, "timerExit")).Enabled);
+        }
+
+        [Fact]
+        public void WithoutScheduleValueTheThreadEndsThroughTheExitPath()
+        {
+            SetUser("Target Drive", "T");
+            FormMain form = new FormMain("CHECK");
+            form.Show();
+            Thread thread = (Thread)Get(form, "ScheduleBackupThread");
+            for (int wait = 0; wait < 200 && thread.IsAlive; wait++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+
+            Application.DoEvents(); // takes the quit that Application.Exit posted, so later boxes still show
+
+            Assert.False(thread.IsAlive);
+            Assert.True((bool)Get(form, "P_EXIT"));
         }
 
         [Fact]

@@ -97,14 +97,15 @@ namespace NAMESPACE_BACKUP_EXE
                 // "D:\#backupx\#schedule\#drive\Drive-C" for drive C.
                 PATH_TARGET_DRIVE = BACKUP_TARGET_DRIVENAME + @"\#backupx\#schedule\#drive";
                 
-                // Without a target the schedule thread is never started. The "CHECK" argument only
-                // decides whether the user is told.
+                // Without a target the schedule thread is never started; the exit timer ends the
+                // program instead. The "CHECK" argument only decides whether the user is told.
                 if (BACKUP_TARGET == "NONE")
                 {
                     if (P_COMMAND_LINE == "CHECK")
                     {
                         MessageBox.Show("타겟 드라이브가 존재하지 않습니다.", "알림 메시지", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
+                    setExitTimer();
                     return;
                 }
             }
@@ -215,10 +216,12 @@ namespace NAMESPACE_BACKUP_EXE
             getScheduleTime = Module.GetRegistryCurrentUser(@"Software\DrariLix\RansomShield", "UseBackup ScheduleTime");
             if (getScheduleTime.Trim().Length < 1)
             {
+                ApplicationExit();
                 return;
             }
             if (getScheduleTime.Equals("NONE"))
             {
+                ApplicationExit();
                 return;
             }
 
