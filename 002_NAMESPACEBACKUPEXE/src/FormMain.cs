@@ -138,7 +138,8 @@ namespace NAMESPACE_BACKUP_EXE
 		private void FormMain_FormClosing(object sender, FormClosingEventArgs e) 
 		{        
             // Until P_EXIT is set, closing the window only asks whether to stop. The worker thread
-            // then sees P_STOP and closes the form through ApplicationExit.
+            // then sees P_STOP and closes the form through ApplicationExit; without a target the exit
+            // timer closes it.
             if (!P_EXIT)
             {                
                 btnStop_Click(null, null); 
