@@ -41,27 +41,32 @@ namespace DataBackup.Tests
         }
 
         [Fact]
-        public void WithoutTargetOnlyCheckSaysSoAndTheExitTimerEndsBoth()
+        public void WithoutUsableTargetNoBackupStartsAndTheExitTimerEndsTheProgram()
         {
             FormMain check = new FormMain("CHECK");
             check.Show();
             FormMain schedule = new FormMain("SCHEDULE");
             schedule.Show();
+            // no drive T here: reading the stored target fails
+            SetUser("Target Drive", "T");
+            FormMain stored = new FormMain("SCHEDULE");
+            stored.Show();
 
-            Assert.Equal(new[] { "타겟 드라이브가 존재하지 않습니다." }, Boxes.Texts);
-            Assert.Null(Get(check, "ScheduleBackupThread"));
-            Assert.Null(Get(schedule, "ScheduleBackupThread"));
-            Assert.True(((System.Windows.Forms.Timer)Get(check, "timerExit")).Enabled);
-            Assert.True(((System.Windows.Forms.Timer)Get(schedule, "timerExit")).Enabled);
+            Assert.Equal(new[] { "타겟 드라이브가 존재하지 않습니다.", "타겟 드라이브 검색 오류." }, Boxes.Texts);
+            foreach (FormMain form in new[] { check, schedule, stored })
+            {
+                Assert.Null(Get(form, "ScheduleBackupThread"));
+                Assert.True(((System.Windows.Forms.Timer)Get(form, "timerExit")).Enabled);
+            }
         }
 
         [Fact]
         public void WithoutScheduleValueTheThreadEndsThroughTheExitPath()
         {
-            SetUser("Target Drive", "T");
-            FormMain form = new FormMain("CHECK");
-            form.Show();
-            Thread thread = (Thread)Get(form, "ScheduleBackupThread");
+            FormMain form = new FormMain("SCHEDULE");
+            System.IntPtr handle = form.Handle; // the thread sets its texts through Invoke
+            Thread thread = new Thread(() => Call(form, "startSchedule_BackupThread", form));
+            thread.Start();
             for (int wait = 0; wait < 200 && thread.IsAlive; wait++)
             {
                 Application.DoEvents();
@@ -96,6 +101,25 @@ namespace DataBackup.Tests
             new BackupFileCopy(target, source, targetFile);
             Assert.Equal("second!", Decrypt(stored));
             Assert.Equal("7", File.ReadAllText(stored + ".inf"));
+
+            // a source that cannot be copied leaves no size behind, so the next run copies it
+            string lockedFile = target + @"\#backupx\#schedule\#drive\Drive-C\docs\b.doc";
+            string lockedStored = target + @"\#backupx\#schedule\#drive\Drive-C\docs\" + B64("b") + "." + B64("doc");
+            File.WriteAllText(At("b.doc"), "locked");
+            using (new FileStream(At("b.doc"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                new BackupFileCopy(target, At("b.doc"), lockedFile);
+            }
+            Assert.False(File.Exists(lockedStored + ".inf"));
+            new BackupFileCopy(target, At("b.doc"), lockedFile);
+            Assert.Equal("locked", Decrypt(lockedStored));
+
+            // a source that another reader holds open is still read
+            using (new FileStream(source, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                ModuleCrypt.Base128EncryptFile(source, At("shared"), "password", 12345678);
+            }
+            Assert.Equal("second!", Decrypt(At("shared")));
         }
 
         [Fact]
@@ -158,6 +182,12 @@ namespace DataBackup.Tests
             Assert.Equal(748, banners.ClientSize.Width);
             Assert.Equal(new Size(500, 357), narrow.Size);
             Assert.Equal(new Point(330, 280), ((Button)Get(narrow, "btnStop")).Location);
+
+            // without the banner module there are no banners and no error
+            object module = System.Activator.CreateInstance(typeof(FormMain).Assembly.GetType("NAMESPACE_BACKUP_EXE.DrariLixModule"), true);
+            Set(module, "_strALBannerModuleName", @"RansomShield\missing.dll");
+            Call(module, "ALBanner_Init");
+            Assert.False((bool)Call(module, "ALBanner_Execute", 2801, System.IntPtr.Zero));
         }
     }
 }

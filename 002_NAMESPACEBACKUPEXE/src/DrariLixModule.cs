@@ -87,6 +87,11 @@ namespace NAMESPACE_BACKUP_EXE
             {
                 _ALBannerModule = LoadLibrary("ALAD.dll");
             }
+            // Without the banner module there is nothing to look up; the banner calls stay unset.
+            if (_ALBannerModule == IntPtr.Zero)
+            {
+                return;
+            }
             IntPtr pAddressOfFunctionToCall = GetProcAddress(_ALBannerModule.ToInt32(), "ALBanner_Initialize");
             func_ALBanner_Initialize = (_ALBanner_Initialize)Marshal.GetDelegateForFunctionPointer(
                 pAddressOfFunctionToCall, typeof(_ALBanner_Initialize));

@@ -86,6 +86,7 @@ namespace NAMESPACE_BACKUP_EXE
                 if( BACKUP_TARGET_DRIVENAME.Equals("NONE"))
                 {
                     BACKUP_TARGET = GetTargetFolder();
+                    BACKUP_TARGET_DRIVENAME = BACKUP_TARGET;
                 }
 
                 if (BACKUP_TARGET_DRIVENAME == "NONE")
@@ -111,7 +112,10 @@ namespace NAMESPACE_BACKUP_EXE
             }
             catch (Exception)
             {
+                // PATH_TARGET_DRIVE is not set, so no backup runs; the exit timer ends the program.
                 MessageBox.Show("타겟 드라이브 검색 오류.", "알림 메시지", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                setExitTimer();
+                return;
             }
 
 			try
@@ -498,8 +502,11 @@ namespace NAMESPACE_BACKUP_EXE
             {
                 // CreateSubKey opens the key or creates it. A missing value makes ToString throw,
                 // which ends in "NONE".
-                RegistryKey oRegistryKey = Registry.CurrentUser.CreateSubKey("Software").CreateSubKey(@"DrariLix\RansomShield");
-                oTargetDrive = oRegistryKey.GetValue("Target Drive").ToString().Trim();
+                using (RegistryKey oSoftwareKey = Registry.CurrentUser.CreateSubKey("Software"))
+                using (RegistryKey oRegistryKey = oSoftwareKey.CreateSubKey(@"DrariLix\RansomShield"))
+                {
+                    oTargetDrive = oRegistryKey.GetValue("Target Drive").ToString().Trim();
+                }
                 if (oTargetDrive.Equals("") || oTargetDrive.Length < 0 || oTargetDrive.Equals("NONE"))
                 {
                     oTargetDrive = "NONE";

@@ -136,14 +136,15 @@ namespace NAMESPACE_BACKUP_EXE
         {
             string ret = "";
 
-            RegistryKey rk1 = Registry.CurrentUser.CreateSubKey(oKey);
-
-            try
+            using (RegistryKey rk1 = Registry.CurrentUser.CreateSubKey(oKey))
             {
-                ret = rk1.GetValue(oName).ToString();
-            }
-            catch
-            {
+                try
+                {
+                    ret = rk1.GetValue(oName).ToString();
+                }
+                catch
+                {
+                }
             }
 
             return ret.Trim();
@@ -151,14 +152,15 @@ namespace NAMESPACE_BACKUP_EXE
 
         public static void SetRegistryCurrentUser(string oKey, string oName, string oValue)
         {
-            RegistryKey rk1 = Registry.CurrentUser.CreateSubKey(oKey);
-
-            try
+            using (RegistryKey rk1 = Registry.CurrentUser.CreateSubKey(oKey))
             {
-                rk1.SetValue(oName, oValue);
-            }
-            catch
-            {
+                try
+                {
+                    rk1.SetValue(oName, oValue);
+                }
+                catch
+                {
+                }
             }
         }
 
@@ -248,12 +250,12 @@ namespace NAMESPACE_BACKUP_EXE
 
             try
             {
-                TextReader oInfo = new StreamReader(oFIle);
-                string oLine = oInfo.ReadLine().Trim();
+                using (TextReader oInfo = new StreamReader(oFIle))
+                {
+                    string oLine = oInfo.ReadLine().Trim();
 
-                oRet = Convert.ToInt64(oLine);
-
-                oInfo.Close();
+                    oRet = Convert.ToInt64(oLine);
+                }
             }
             catch
             {

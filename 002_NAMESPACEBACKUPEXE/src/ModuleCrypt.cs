@@ -103,11 +103,11 @@ namespace NAMESPACE_BACKUP_EXE
                             try
                             {
                                 // Clearing attributes lets a read-only or hidden source be opened.
-                                // A read error is only logged, so destPath may hold a partial
-                                // file.
+                                // A read error is logged and thrown on, so the caller does not take
+                                // a partial destPath for a finished one.
                                 File.SetAttributes(srcPath, FileAttributes.Normal);
 
-                                srcStream = new FileStream(srcPath, FileMode.Open);
+                                srcStream = new FileStream(srcPath, FileMode.Open, FileAccess.Read);
 
                                 int data = 0;
 
@@ -119,6 +119,7 @@ namespace NAMESPACE_BACKUP_EXE
                             catch (Exception e)
                             {
                                 Console.WriteLine(e.ToString());
+                                throw;
                             }
                             finally
                             {
@@ -146,7 +147,7 @@ namespace NAMESPACE_BACKUP_EXE
                 aes.IV = derivedKey.GetBytes(aes.BlockSize >> 3);
                 aes.Mode = CipherMode.CBC;
 
-                using (FileStream srcStream = new FileStream(srcPath, FileMode.Open))
+                using (FileStream srcStream = new FileStream(srcPath, FileMode.Open, FileAccess.Read))
                 {
                     using (FileStream destStream = new FileStream(destPath, FileMode.Create))
                     {
