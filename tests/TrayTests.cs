@@ -95,10 +95,13 @@ namespace DataBackup.Tests
             SetUser("UseFilter HANOffice", "true");
             string source = At("src");
             string watched = Directory.CreateDirectory(source + "\\").FullName;
+            // a folder on the exception list ("\AppData" as it reads on Linux)
+            string excluded = Directory.CreateDirectory(Path.Combine(watched, "u\\AppData")).FullName;
             BackupFileNotification notification = new BackupFileNotification();
             try
             {
                 notification.StartBackup(source, At("T"), "_c", Module.GetBackupFilter(), Module.GetBackupExceptFolder());
+                File.WriteAllText(Path.Combine(excluded, "f.doc"), "f");
                 foreach (string name in new[] { "b.doc", "~b.doc", "{b.doc", "$b.doc", "!b.doc", "#b.doc", "c.exe", "d.jpg", "e.txt", "noext" })
                 {
                     File.WriteAllText(Path.Combine(watched, name), name);

@@ -13,6 +13,7 @@ namespace NAMESPACE_TRAY_EXE
         private string strLogPath = "";
         private string strLogFile = "";
         private static AppLog _this;
+        private static readonly object _lock = new object();
         private StreamWriter m_writer;
 
         public AppLog()
@@ -36,10 +37,14 @@ namespace NAMESPACE_TRAY_EXE
 
         public static AppLog Instance()
         {
-            if (_this == null)
+            // Worker threads log too, so only one of them may make the first instance.
+            lock (_lock)
             {
-                _this = new AppLog();
-                _this.init();
+                if (_this == null)
+                {
+                    _this = new AppLog();
+                    _this.init();
+                }
             }
 
             return _this;

@@ -28,7 +28,6 @@ namespace NAMESPACE_TRAY_EXE
 		
 		
 		private int g_tempInt;
-		private string g_tempStr = "";
 		
 		public Queue G_CreateQUEUE = new Queue();
 		public Queue G_ChangeQUEUE = new Queue();
@@ -93,7 +92,7 @@ namespace NAMESPACE_TRAY_EXE
         	G_TARGETVER  = tTarget + "\\#backupx\\#sync\\#version" + G_TAPPEND ;
 			
 			// Wrapping the list in semicolons makes it look like ";doc;xls;". The extension test
-			// below is a plain substring search on this string, so "doc" is found at index 1.
+			// below searches it for ";doc;", so only a whole entry matches.
 			G_FILTER = ";" + tFilter + ";";												
 			G_EXCEPTLIST = tExceptFolder;							
 			
@@ -116,7 +115,8 @@ namespace NAMESPACE_TRAY_EXE
 		
 		public void StopBackup()
 		{
-			
+			// The worker threads end on their next pass.
+			terminator = true;
 			G_FILEWATCHER.EnableRaisingEvents = false;
 			G_FILEWATCHER.Dispose();
 		}
@@ -132,7 +132,10 @@ namespace NAMESPACE_TRAY_EXE
 		    	return ;
 		    }
 
-		    G_ChangeQUEUE.Enqueue(e);
+		    lock( G_ChangeQUEUE )
+		    {
+		    	G_ChangeQUEUE.Enqueue(e);
+		    }
 
 			return ;		    
 		}
@@ -149,6 +152,8 @@ namespace NAMESPACE_TRAY_EXE
 		    FileSystemEventArgs e = null;			       
 		          
 			String FilePath="";
+			// Each worker thread keeps its own name, folder and extension text.
+			string g_tempStr = "";
 			
 			int tempIndex;						
 				
@@ -193,13 +198,18 @@ namespace NAMESPACE_TRAY_EXE
 						continue;
 					}
 			    
-			    	tempIndex = 0;
+			    	tempIndex = -1;
 			    
 				   	g_tempStr = Path.GetDirectoryName(FilePath);
 				   
 				    foreach( string tempstr in G_EXCEPTLIST )
 				    {
 				   		tempIndex = g_tempStr.IndexOf(tempstr,System.StringComparison.OrdinalIgnoreCase);
+				   		if (tempIndex >= 0) break;
+				   	}
+				   	if (tempIndex >= 0)
+				   	{
+				   		continue;
 				   	}
 				   
 				   	
@@ -207,7 +217,7 @@ namespace NAMESPACE_TRAY_EXE
 				   	// The dot is stripped so ".docx" becomes "docx" before the search. A file with
 				   	// no extension gives an empty string, and the Length check then skips it.
 				   	g_tempStr = g_tempStr.Replace(".","");
-				   	if( g_tempStr.Length > 0 && G_FILTER.IndexOf(g_tempStr,System.StringComparison.OrdinalIgnoreCase) != -1)
+				   	if( g_tempStr.Length > 0 && G_FILTER.IndexOf(";" + g_tempStr + ";",System.StringComparison.OrdinalIgnoreCase) != -1)
 				   	{   	
 					    AppLog.Instance().setLogLine( "OnChange: " + e.FullPath );
 					    	
@@ -259,6 +269,7 @@ namespace NAMESPACE_TRAY_EXE
 		    FileSystemEventArgs e = null;	
 		    
 			String FilePath="";
+			string g_tempStr = "";
 			
 			int tempIndex;				
 				
@@ -308,18 +319,23 @@ namespace NAMESPACE_TRAY_EXE
 						continue;
 					}			   
 
-				   	tempIndex = 0;
+				   	tempIndex = -1;
 
 				   	g_tempStr = Path.GetDirectoryName(FilePath);				   	
 				    foreach( string tempstr in G_EXCEPTLIST )
 				    {
 				     	tempIndex = g_tempStr.IndexOf(tempstr,System.StringComparison.OrdinalIgnoreCase);
+				     	if (tempIndex >= 0) break;
+			   	    }
+			   	    if (tempIndex >= 0)
+			   	    {
+			   	    	continue;
 			   	    }
 				   	
 				   	g_tempStr = Path.GetExtension(FilePath) ;			
 				   	g_tempStr = g_tempStr.Replace(".","");				   	
 				   	
-				    if(g_tempStr.Length > 0 && G_FILTER.IndexOf(g_tempStr,System.StringComparison.OrdinalIgnoreCase) != -1)
+				    if(g_tempStr.Length > 0 && G_FILTER.IndexOf(";" + g_tempStr + ";",System.StringComparison.OrdinalIgnoreCase) != -1)
 					{
 					    AppLog.Instance().setLogLine( "OnCreated : " + e.FullPath );
 				    	lock( G_QUEUE )
@@ -356,7 +372,10 @@ namespace NAMESPACE_TRAY_EXE
 		    	return ;
 		    }			
 
-		    G_RenameQUEUE.Enqueue(e);
+		    lock( G_RenameQUEUE )
+		    {
+		    	G_RenameQUEUE.Enqueue(e);
+		    }
 		    
 		    return ;
 		}		
@@ -375,6 +394,7 @@ namespace NAMESPACE_TRAY_EXE
 		    String newbackupPath;		    
 		    
 			String FilePath = "";
+			string g_tempStr = "";
 				
 			int tempIndex;								
 			
@@ -441,18 +461,23 @@ namespace NAMESPACE_TRAY_EXE
 						continue;
 					}				   
 
-			    	tempIndex = 0;
+			    	tempIndex = -1;
 			    
 				   	g_tempStr = Path.GetDirectoryName(FilePath);
 				   
 				    foreach( string str in G_EXCEPTLIST )
 				    {
 				   		tempIndex = g_tempStr.IndexOf(str,System.StringComparison.OrdinalIgnoreCase);
+				   		if (tempIndex >= 0) break;
+				   	}
+				   	if (tempIndex >= 0)
+				   	{
+				   		continue;
 				   	}
 
 				   	g_tempStr = Path.GetExtension(FilePath) ;
 				   	g_tempStr = g_tempStr.Replace(".","");
-				  	if( g_tempStr.Length > 0 && G_FILTER.IndexOf(g_tempStr,System.StringComparison.OrdinalIgnoreCase) != -1)
+				  	if( g_tempStr.Length > 0 && G_FILTER.IndexOf(";" + g_tempStr + ";",System.StringComparison.OrdinalIgnoreCase) != -1)
 				  	{				  			
 					    AppLog.Instance().setLogLine( "OnRenamed : " + e.FullPath );
 					    		

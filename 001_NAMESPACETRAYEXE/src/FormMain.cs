@@ -93,8 +93,7 @@ namespace NAMESPACE_TRAY_EXE
 			timerBackup.Enabled = false;
 			foreach (BackupFileNotification tNotification in BACKUP_WATCH.Keys)
 			{
-				// The three worker threads are foreground threads: they end only on terminator.
-				tNotification.terminator = true;
+				// StopBackup also ends the three worker threads, which are foreground threads.
 				try
 				{
 					tNotification.StopBackup();

@@ -106,43 +106,49 @@ namespace NAMESPACE_TRAY_EXE
 			string tData = "";
 			// CreateSubKey creates the key if it does not exist, so even a plain read can write to
 			// the registry.
-			RegistryKey oKeyObj = Registry.CurrentUser.CreateSubKey(oKey);
-			try
+			using (RegistryKey oKeyObj = Registry.CurrentUser.CreateSubKey(oKey))
 			{
-				// A missing value makes GetValue return null, and the NullReferenceException lands
-				// in the catch, so the caller gets "" instead.
-				tData = oKeyObj.GetValue(oName).ToString();
-			}
-			catch
-			{
-				//just pass
+				try
+				{
+					// A missing value makes GetValue return null, and the NullReferenceException
+					// lands in the catch, so the caller gets "" instead.
+					tData = oKeyObj.GetValue(oName).ToString();
+				}
+				catch
+				{
+					//just pass
+				}
 			}
 			return tData.Trim();
 		}
 		
 		public static void SetRegistryCurrentUser(string oKey, string oName, string oValue)
 		{
-			RegistryKey oKeyObj = Registry.CurrentUser.CreateSubKey(oKey);
-			try
+			using (RegistryKey oKeyObj = Registry.CurrentUser.CreateSubKey(oKey))
 			{
-				oKeyObj.SetValue(oName, oValue);
-			}
-			catch
-			{
-				//just pass
+				try
+				{
+					oKeyObj.SetValue(oName, oValue);
+				}
+				catch
+				{
+					//just pass
+				}
 			}
 		}
 		
 		public static void DeleteRegistryValue(string oKey, string oName)
 		{
-			RegistryKey oKeyObj = Registry.CurrentUser.CreateSubKey(oKey);
-			try
+			using (RegistryKey oKeyObj = Registry.CurrentUser.CreateSubKey(oKey))
 			{
-				oKeyObj.DeleteValue(oName);
-			}
-			catch
-			{
-				//just pass
+				try
+				{
+					oKeyObj.DeleteValue(oName);
+				}
+				catch
+				{
+					//just pass
+				}
 			}
 		}
 		
@@ -151,9 +157,8 @@ namespace NAMESPACE_TRAY_EXE
 			int tNumber = oDefault;
 			try
 			{
-				// This parses as Int16, so anything outside -32768..32767 overflows and the
-				// default is returned. "40000" gives oDefault, not 40000.
-				tNumber = Convert.ToInt16(oNumber);
+				// Text that is not a number, or is outside the int range, returns the default.
+				tNumber = Convert.ToInt32(oNumber);
 			}
 			catch
 			{
@@ -259,9 +264,9 @@ namespace NAMESPACE_TRAY_EXE
 			try
 			{
 				tPosition = oPath.LastIndexOf('\\');
-				// If there is no '\\', tPosition is -1 and Substring throws. The catch then
-				// returns an empty directory and an empty file name.
-				tDirectory = oPath.Substring(0, tPosition);
+				// If there is no '\\', tPosition is -1: the directory is empty and the whole
+				// path is the file name.
+				tDirectory = oPath.Substring(0, Math.Max(tPosition, 0));
 				tFileName = oPath.Substring(tPosition + 1);
 				
 				// Only the last dot counts. "a.tar.gz" splits into "a.tar" and "gz".
@@ -485,9 +490,8 @@ namespace NAMESPACE_TRAY_EXE
 			try
 			{
 				DirectoryInfo dInfo = new DirectoryInfo(folderPath);
-				// This assigns the attributes to themselves, so the Hidden and System flags set by
-				// Lock stay in place.
-				dInfo.Attributes = dInfo.Attributes;
+				// Clears the Hidden and System flags that Lock set.
+				dInfo.Attributes &= ~(FileAttributes.Hidden | FileAttributes.System);
 			}
 			catch (Exception exp)
 			{

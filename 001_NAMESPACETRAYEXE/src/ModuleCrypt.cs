@@ -92,7 +92,7 @@ namespace NAMESPACE_TRAY_EXE
 						// disposed, the output is truncated.
 						using(CryptoStream destCryptoCryptoStream = new CryptoStream(destStream,encryptor, CryptoStreamMode.Write))
 						{
-							using(FileStream srcFileStream = new FileStream(srcPath, FileMode.Open))
+							using(FileStream srcFileStream = new FileStream(srcPath, FileMode.Open, FileAccess.Read))
 							{
 								int data;
 								while ((data = srcFileStream.ReadByte()) != -1)
@@ -118,7 +118,7 @@ namespace NAMESPACE_TRAY_EXE
 				algorithm.IV = password.GetBytes(algorithm.BlockSize >> 3);
 				algorithm.Mode = CipherMode.CBC;
 				
-				using (FileStream srcStream = new FileStream(srcPath, FileMode.Open))
+				using (FileStream srcStream = new FileStream(srcPath, FileMode.Open, FileAccess.Read))
 				{
 					using (FileStream destStream = new FileStream(destPath, FileMode.Create))
 					{

@@ -258,6 +258,11 @@ namespace NAMESPACE_TRAY_EXE.mitetia
             {
                 _ALBannerModule = LoadLibrary("ALAD.dll");
             }
+            // Without the banner module there is nothing to look up; the banner calls stay unset.
+            if (_ALBannerModule == IntPtr.Zero)
+            {
+                return;
+            }
 
             IntPtr procAddress = GetProcAddress(_ALBannerModule.ToInt32(), "ALBanner_Initialize");
             func_ALBanner_Initialize = (_ALBanner_Initialize)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(_ALBanner_Initialize));
