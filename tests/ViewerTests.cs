@@ -80,6 +80,25 @@ namespace DataBackup.Tests
         }
 
         [Fact]
+        public void DeletingAScheduleFolderLeavesTheSameNameAtTheDriveRoot()
+        {
+            Answer(DialogResult.Yes);
+            SetUser("Target Drive", At("T"));
+            FormMain form = new FormMain("SCHEDULE");
+            form.Show();
+            string folder = form.G_TARGETSYNC + @"\docs";
+            Directory.CreateDirectory(folder);
+            Directory.CreateDirectory(@"\docs"); // the current folder stands for the drive root
+            form.G_SELECTED_SYNCPATH = folder;
+            form.G_SELECTED_CONTROL = "TREEVIEW";
+
+            Call(form, "tsBtnMainDelete_Click", null, null);
+
+            Assert.False(Directory.Exists(folder));
+            Assert.True(Directory.Exists(@"\docs"));
+        }
+
+        [Fact]
         public void DeletingFilesRemovesTheStoredFilesAndTheirRows()
         {
             Answer(DialogResult.Yes);
@@ -228,6 +247,12 @@ namespace DataBackup.Tests
             Assert.Equal(732, banners.ClientSize.Width);
             Assert.Equal(new[] { "복구 위치를 지정하십시오." }, Boxes.Texts);
             Assert.False(banners.IsDisposed);
+
+            // without the banner module there are no banners and no error
+            NAMESPACE_TRAY_EXE.mitetia.DrariLixModule module = new NAMESPACE_TRAY_EXE.mitetia.DrariLixModule();
+            Set(module, "_strALBannerModuleName", @"RansomShield\missing.dll");
+            module.ALBanner_Init();
+            Assert.False(module.ALBanner_Execute(2801, IntPtr.Zero));
         }
 
         [Fact]
@@ -281,8 +306,25 @@ namespace DataBackup.Tests
             restore(version, true);
             Assert.Equal("older", File.ReadAllText(Path.Combine(At("out"), @"x\a[20240101093000].doc")));
 
-            Assert.Equal(4, Boxes.Texts.Count(text => text == "데이터 복구가 완료되었습니다."));
-            Assert.Equal(2, Boxes.Texts.Count(text => text.StartsWith("아래 파일이 이미 존재합니다.")));
+            // a folder: the file restored by an earlier run is kept when the answer is No
+            Directory.CreateDirectory(At("f\\"));
+            Encrypt("folder", Path.Combine(At("f\\"), @"\" + B64("a") + "." + B64("doc")));
+            string restoredInFolder = Path.Combine(At("out"), @"f\/\a.doc");
+            Action restoreFolder = () =>
+            {
+                FormDataSaveDlg dialog = new FormDataSaveDlg(At("f"), "", new string[0], true, false, form);
+                dialog.Show();
+                ((TextBox)Get(dialog, "txtTarget")).Text = At("out");
+                Call(dialog, "btnRun_Click", null, EventArgs.Empty);
+            };
+            restoreFolder();
+            Assert.Equal("folder", File.ReadAllText(restoredInFolder));
+            File.WriteAllText(restoredInFolder, "mine");
+            restoreFolder();
+            Assert.Equal("mine", File.ReadAllText(restoredInFolder));
+
+            Assert.Equal(6, Boxes.Texts.Count(text => text == "데이터 복구가 완료되었습니다."));
+            Assert.Equal(3, Boxes.Texts.Count(text => text.StartsWith("아래 파일이 이미 존재합니다.")));
         }
     }
 }

@@ -124,7 +124,7 @@ namespace NAMESPACE_VIEWER_EXE
             }
             // Both buttons disabled means a stop was requested but the copy loop has not returned
             // yet. Closing is refused until CONTROL_ONOFF("ON") re-enables Run.
-            if (!btnStop.Enabled && !btnRun.Enabled) {
+            else if (!btnStop.Enabled && !btnRun.Enabled) {
                 string message = "복구 취소 진행중입니다.";
                 MessageBox.Show(message, "알림 메시지", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 e.Cancel = true;
@@ -492,6 +492,9 @@ namespace NAMESPACE_VIEWER_EXE
                     }
 
                     AppLog.Instance().setLogLine("File copy source : " + G_COPY_SOURCE_FILE + ", target : " + G_COPY_TARGET_FILE);
+                    // FileCopyProcess writes the restored file under the decoded name beside the
+                    // stored copy, so that is the file the overwrite prompt asks about.
+                    NEW_FILE = G_COPY_TARGET_FILE.Substring(0, G_COPY_TARGET_FILE.LastIndexOf('\\') + 1) + Module.FileNameDecoding(G_COPY_TARGET_FILE);
 
                     //무조건 덮어쓰기 체크일 때
                     if (chboxReplace.Checked)
@@ -512,10 +515,9 @@ namespace NAMESPACE_VIEWER_EXE
                             return;
                         }
                     }
-                    else if (File.Exists(G_COPY_TARGET_FILE))
+                    else if (File.Exists(NEW_FILE))
                     {
-                        NEW_FILE = G_COPY_TARGET_FILE;
-                        FILE = Path.GetFileName(G_COPY_TARGET_FILE);
+                        FILE = Module.FileNameDecoding(G_COPY_TARGET_FILE);
                         NEW_PATH = path;
                         string message = "아래 파일이 이미 존재합니다. 덮어쓰시겠습니까?\r\n\r\n  파일: '" + FILE + "'\r\n  위치: " + NEW_PATH;
                         DialogResult dialog = MessageBox.Show(message, "알림 메시지", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
@@ -723,8 +725,9 @@ namespace NAMESPACE_VIEWER_EXE
         /// <summary>
         /// Runs on G_THREAD and restores one file in two steps. It copies the stored file to
         /// G_COPY_TARGET_FILE under its stored name, decrypts that copy to the decoded name beside
-        /// it, then deletes the copy. Both paths come from fields, so callers set them before Start
-        /// and start no other worker until this one ends.
+        /// it, then deletes the copy; a failed copy ends it before the second step. Both paths come
+        /// from fields, so callers set them before Start and start no other worker until this one
+        /// ends.
         /// </summary>
         private void FileCopyProcess()
         {
@@ -740,6 +743,9 @@ namespace NAMESPACE_VIEWER_EXE
             catch (System.Exception ex) {
                 AppLog.Instance().setLogLine("Exception: " + ex.Message);
                 G_Exception = true;
+                // Without the copy there is nothing to decrypt, and an earlier restore stays.
+                MessageBox.Show(ex.Message, "알림 메시지", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
             }
 
             try {
@@ -849,6 +855,7 @@ namespace NAMESPACE_VIEWER_EXE
             try {
                 // Convert.ToInt32(null) is 0, so a missing value also reads as 0.
                 result = Convert.ToInt32(registryKey.GetValue(value));
+                registryKey.Close();
             }
             catch (Exception ex) {
                 AppLog.Instance().setLogLine("Exception: " + ex.Message);

@@ -452,14 +452,15 @@ namespace NAMESPACE_VIEWER_EXE
                                     listViewFiles.Items.Add(lvi1);
                                     // Text holds the decoded display name, and the Tag holds the
                                     // name as stored on disk. Everything after this point builds
-                                    // paths from the Tag.
-                                    listViewFiles.Items[i].SubItems[0].Tag = Path.GetFileName(file);
+                                    // paths from the Tag. The Tag goes on the added item itself,
+                                    // since a sorted list inserts it at its sorted place.
+                                    lvi1.SubItems[0].Tag = Path.GetFileName(file);
                                     i++;
                                 }
                                 else if (System.IO.File.Exists("C:\\databackup.ini"))
                                 {
                                     listViewFiles.Items.Add(lvi1);
-                                    listViewFiles.Items[i].SubItems[0].Tag = Path.GetFileName(file);
+                                    lvi1.SubItems[0].Tag = Path.GetFileName(file);
                                     i++;
                                 }
                             }
@@ -505,13 +506,13 @@ namespace NAMESPACE_VIEWER_EXE
                                 if (dir[0] != "*.*")
                                 {
                                     listViewFiles.Items.Add(lvi1);
-                                    listViewFiles.Items[i].SubItems[0].Tag = Path.GetFileName(file);
+                                    lvi1.SubItems[0].Tag = Path.GetFileName(file);
                                     i++;
                                 }
                                 else if (System.IO.File.Exists("C:\\databackup.ini"))
                                 {
                                     listViewFiles.Items.Add(lvi1);
-                                    listViewFiles.Items[i].SubItems[0].Tag = Path.GetFileName(file);
+                                    lvi1.SubItems[0].Tag = Path.GetFileName(file);
                                     i++;
                                 }
                             }
@@ -560,13 +561,13 @@ namespace NAMESPACE_VIEWER_EXE
                                 {
 
                                     listViewFiles.Items.Add(lvi1);
-                                    listViewFiles.Items[i].SubItems[0].Tag = Path.GetFileName(file);
+                                    lvi1.SubItems[0].Tag = Path.GetFileName(file);
                                     i++;
                                 }
                                 else if (System.IO.File.Exists("C:\\databackup.ini"))
                                 {
                                     listViewFiles.Items.Add(lvi1);
-                                    listViewFiles.Items[i].SubItems[0].Tag = Path.GetFileName(file);
+                                    lvi1.SubItems[0].Tag = Path.GetFileName(file);
                                     i++;
                                 }
 
@@ -814,7 +815,7 @@ namespace NAMESPACE_VIEWER_EXE
                 long tSize = 0;
 
                 // ####sync 에서 ####version으로 패스 수정
-                this.G_SELECTED_VERSIONPATH = this.G_SELECTED_SYNCPATH.Replace(G_TARGETSYNC,G_TARGETVER);
+                this.G_SELECTED_VERSIONPATH = G_TARGETVER == "" ? "" : this.G_SELECTED_SYNCPATH.Replace(G_TARGETSYNC,G_TARGETVER);
 
                 
                 // If the version folder is missing, GetFiles throws and the catch leaves the
@@ -880,7 +881,7 @@ namespace NAMESPACE_VIEWER_EXE
 
                         ListViewItem vlvi1 = new ListViewItem(dir, 0);
                         listViewSubFiles.Items.Add(vlvi1);
-                        this.listViewSubFiles.Items[i].SubItems[0].Tag = file;
+                        vlvi1.SubItems[0].Tag = file;
                         i++;
                     }
                     this.listViewSubFiles.Refresh();
@@ -1093,7 +1094,9 @@ namespace NAMESPACE_VIEWER_EXE
                 {
                     string tPath = this.G_SELECTED_SYNCPATH;
 
-                    string tPathVersion = tPath.Replace(G_TARGETSYNC,G_TARGETVER);
+                    // Schedule mode has no version area (G_TARGETVER is empty), so no version
+                    // folder is deleted there.
+                    string tPathVersion = G_TARGETVER == "" ? "" : tPath.Replace(G_TARGETSYNC,G_TARGETVER);
                     string tFolderName = this.GetFileName(tPath);
 
                     // The backup area's root (#sync_x, or #drive for the schedule) is refused.
@@ -1159,7 +1162,7 @@ namespace NAMESPACE_VIEWER_EXE
                         string tVerMask = Path.GetFileNameWithoutExtension(tFullPath) + "[";
                         string tVerExt = Path.GetExtension(tFullPath);
 
-                        this.G_SELECTED_VERSIONPATH = this.G_SELECTED_SYNCPATH.Replace(G_TARGETSYNC,G_TARGETVER);
+                        this.G_SELECTED_VERSIONPATH = G_TARGETVER == "" ? "" : this.G_SELECTED_SYNCPATH.Replace(G_TARGETSYNC,G_TARGETVER);
 
                         try
                         {
@@ -1208,7 +1211,11 @@ namespace NAMESPACE_VIEWER_EXE
                     //기존 list item 제거
                     foreach (ListViewItem lvi in this.listViewFiles.SelectedItems)
                     {
-                        this.listViewFiles.Items.Remove(lvi);
+                        // A file that could not be deleted keeps its row.
+                        if (!File.Exists(this.G_SELECTED_SYNCPATH + @"\" + lvi.SubItems[0].Tag.ToString()))
+                        {
+                            this.listViewFiles.Items.Remove(lvi);
+                        }
                     }
                     // The history list belongs to the deleted selection, so it is emptied rather
                     // than reloaded.
@@ -1525,11 +1532,18 @@ namespace NAMESPACE_VIEWER_EXE
             Brush sBrush = ((e.State & DrawItemState.Selected) == DrawItemState.Selected) ? Brushes.LightSkyBlue : new SolidBrush(e.BackColor);
 
             graphItem.FillRectangle(sBrush, e.Bounds);
+            if (sBrush != Brushes.LightSkyBlue)
+            {
+                sBrush.Dispose();
+            }
             // The drive icon is scaled to 18x18 and the text starts 20 pixels in, just to its
             // right.
-            Image icon = new Bitmap(listImages.Images[0], new Size(18, 18));
-            e.Graphics.DrawImage(icon, new PointF(e.Bounds.Left, e.Bounds.Top));
-            e.Graphics.DrawString(this.DRIVESELECTComboBox.Items[e.Index].ToString(), e.Font, new SolidBrush(e.ForeColor), e.Bounds.Left + 20, e.Bounds.Top);
+            using (Image icon = new Bitmap(listImages.Images[0], new Size(18, 18)))
+            using (Brush textBrush = new SolidBrush(e.ForeColor))
+            {
+                e.Graphics.DrawImage(icon, new PointF(e.Bounds.Left, e.Bounds.Top));
+                e.Graphics.DrawString(this.DRIVESELECTComboBox.Items[e.Index].ToString(), e.Font, textBrush, e.Bounds.Left + 20, e.Bounds.Top);
+            }
 
         }
 

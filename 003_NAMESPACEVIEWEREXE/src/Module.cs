@@ -52,7 +52,8 @@ namespace NAMESPACE_VIEWER_EXE
 			string text2 = "NONE";
 			try
 			{
-				RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("Software").CreateSubKey("DrariLix\\RansomShield");
+				using RegistryKey softwareKey = Registry.CurrentUser.CreateSubKey("Software");
+				using RegistryKey registryKey = softwareKey.CreateSubKey("DrariLix\\RansomShield");
 				text = registryKey.GetValue("Target Drive", "NONE").ToString().Trim();
 				if (text.Equals("NONE"))
 				{
@@ -167,7 +168,7 @@ namespace NAMESPACE_VIEWER_EXE
 		public static string GetRegistryCurrentUser(string oKey, string oName)
 		{
 			string text = "";
-			RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(oKey);
+			using RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(oKey);
 			try
 			{
 				text = registryKey.GetValue(oName).ToString();
@@ -180,7 +181,7 @@ namespace NAMESPACE_VIEWER_EXE
 
 		public static void SetRegistryCurrentUser(string oKey, string oName, string oValue)
 		{
-			RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(oKey);
+			using RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(oKey);
 			try
 			{
 				registryKey.SetValue(oName, oValue);
@@ -244,11 +245,19 @@ namespace NAMESPACE_VIEWER_EXE
 
 		/// <summary>
 		/// Works depth-first so children go first. Delete fails on a non-empty directory, which is
-		/// then left in place. totalNum counts every directory removed, including dir itself.
+		/// then left in place, as is a directory that cannot be listed. totalNum counts every
+		/// directory removed, including dir itself.
 		/// </summary>
 		public static void DeleteEmptyDirs(DirectoryInfo dir)
 		{
-			DirectoryInfo[] directories = dir.GetDirectories();
+			DirectoryInfo[] directories = new DirectoryInfo[0];
+			try
+			{
+				directories = dir.GetDirectories();
+			}
+			catch
+			{
+			}
 			foreach (DirectoryInfo dir2 in directories)
 			{
 				DeleteEmptyDirs(dir2);
@@ -354,10 +363,9 @@ namespace NAMESPACE_VIEWER_EXE
 			}
 			try
 			{
-				TextReader textReader = new StreamReader(oFIle);
+				using TextReader textReader = new StreamReader(oFIle);
 				string text = textReader.ReadLine().Trim();
 				result = Convert.ToInt64(text);
-				textReader.Close();
 			}
 			catch
 			{

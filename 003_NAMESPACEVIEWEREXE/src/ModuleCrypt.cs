@@ -69,7 +69,7 @@ namespace NAMESPACE_VIEWER_EXE
 				using FileStream fileStream = new FileStream(destPath, FileMode.Create);
 				using ICryptoTransform cryptoTransform = symmetricAlgorithm.CreateEncryptor();
 				using CryptoStream stream = new CryptoStream(fileStream, cryptoTransform, CryptoStreamMode.Write);
-				using FileStream fileStream2 = new FileStream(srcPath, FileMode.Open);
+				using FileStream fileStream2 = new FileStream(srcPath, FileMode.Open, FileAccess.Read);
 				// The CryptoStream is disposed before the destination stream, so the final padded
 				// block is written.
 				int value;
@@ -94,7 +94,7 @@ namespace NAMESPACE_VIEWER_EXE
 				symmetricAlgorithm.Key = deriveBytes.GetBytes(symmetricAlgorithm.KeySize >> 3);
 				symmetricAlgorithm.IV = deriveBytes.GetBytes(symmetricAlgorithm.BlockSize >> 3);
 				symmetricAlgorithm.Mode = CipherMode.CBC;
-				using FileStream fileStream = new FileStream(srcPath, FileMode.Open);
+				using FileStream fileStream = new FileStream(srcPath, FileMode.Open, FileAccess.Read);
 				using FileStream fileStream2 = new FileStream(destPath, FileMode.Create);
 				using ICryptoTransform cryptoTransform = symmetricAlgorithm.CreateDecryptor();
 				using CryptoStream stream = new CryptoStream(fileStream, cryptoTransform, CryptoStreamMode.Read);

@@ -35,6 +35,8 @@ namespace NAMESPACE_VIEWER_EXE
 				Application.EnableVisualStyles();
 				Application.SetCompatibleTextRenderingDefault(defaultValue: false);
 				Application.Run(new FormMain(oCommand));
+				// Released before the using disposes it, so a waiting viewer gets it unabandoned.
+				mutex.ReleaseMutex();
 				return;
 			}
 			// A second instance instead brings up an existing window under either title, by

@@ -20,6 +20,7 @@ namespace NAMESPACE_VIEWER_EXE
 			// The brush is rebuilt only when ForeColor changes, so repaints reuse one brush.
 			if (brush == null || brush.Color != ForeColor)
 			{
+				brush?.Dispose();
 				brush = new SolidBrush(ForeColor);
 			}
 			Rectangle rectangle = new Rectangle(0, 0, base.Width, base.Height);
@@ -32,6 +33,15 @@ namespace NAMESPACE_VIEWER_EXE
 			rectangle.Width = (int)(rectangle.Width * ((double)base.Value / (double)base.Maximum)) - 4;
 			rectangle.Height -= 4;
 			e.Graphics.FillRectangle(brush, 2, 2, rectangle.Width, rectangle.Height);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				brush?.Dispose();
+			}
+			base.Dispose(disposing);
 		}
 	}
 }
