@@ -8,7 +8,7 @@ using Xunit;
 
 namespace DataBackup.Tests
 {
-    /// <summary>002, the scheduled backup: B1 to B6 of ../shared/JOBS.md.</summary>
+    /// <summary>002, the scheduled backup.</summary>
     public class BackupTests : ProductTest
     {
         private static Process Start(string args)

@@ -11,7 +11,7 @@ using FormMain = NAMESPACE_TRAY_EXE.FormMain;
 
 namespace DataBackup.Tests
 {
-    /// <summary>001, the tray program: T1 to T7 of ../shared/JOBS.md.</summary>
+    /// <summary>001, the tray program.</summary>
     public class TrayTests : ProductTest
     {
         private static FormMain StartForm()

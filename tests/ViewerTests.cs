@@ -8,7 +8,7 @@ using Xunit;
 
 namespace DataBackup.Tests
 {
-    /// <summary>003, the data viewer: V1 to V13 of ../shared/JOBS.md.</summary>
+    /// <summary>003, the data viewer.</summary>
     public class ViewerTests : ProductTest
     {
         private string SyncArea
