@@ -72,18 +72,18 @@ namespace NAMESPACE_VIEWER_EXE
         private System.Windows.Forms.Panel panel1;
 
         /// <summary>
-        /// pBool1 selects folder mode, restoring everything under pSource. pBool2 selects the
-        /// versioned name form. pFiles is only used when pBool1 is false, and pTarget is replaced
-        /// at load and at run time.
+        /// pIsDirectory selects folder mode, restoring everything under pSource. pIsVersion
+        /// selects the versioned name form. pFiles is only used when pIsDirectory is false, and
+        /// pTarget is replaced at load and at run time.
         /// </summary>
-        public FormDataSaveDlg(string pSource, string pTarget, string[] pFiles, bool pBool1, bool pBool2, FormMain referenceForm)
+        public FormDataSaveDlg(string pSource, string pTarget, string[] pFiles, bool pIsDirectory, bool pIsVersion, FormMain referenceForm)
         {
             m_referenceForm = referenceForm;
             G_RESTORE_SOURCE = pSource;
             G_RESTORE_TARGET = pTarget;
             G_RESTORE_FILES = pFiles;
-            G_ISDIRECTORY = pBool1;
-            G_ISVERSION = pBool2;
+            G_ISDIRECTORY = pIsDirectory;
+            G_ISVERSION = pIsVersion;
             InitializeComponent();
         }
 
@@ -832,11 +832,11 @@ namespace NAMESPACE_VIEWER_EXE
             if (PCProductType == 0) {
                 // Reading Handle creates each panel's window, so the banner module receives valid
                 // handles.
-                IntPtr Handle = this.pan_ADD_1.Handle;
-                IntPtr Handle2 = this.pan_ADD_2.Handle;
+                IntPtr banner1Handle = this.pan_ADD_1.Handle;
+                IntPtr banner2Handle = this.pan_ADD_2.Handle;
                 this.estModule.ALBanner_Init();
-                this.estModule.ALBanner_Execute(2801, Handle);
-                this.estModule.ALBanner_Execute(2901, Handle2);
+                this.estModule.ALBanner_Execute(2801, banner1Handle);
+                this.estModule.ALBanner_Execute(2901, banner2Handle);
             }
             else {
                 // The banner panels start at x=480, so narrowing the form to 499 cuts them off

@@ -278,18 +278,18 @@ namespace NAMESPACE_VIEWER_EXE
                 POP_FILES(nodeParent); //G_TARGETSYNC 내에 대한 폴더(#sync)에 있는 파일을 리스트 뷰에 쭉 표시
 
                 // C:\데이터백업 에 있는 하위 폴더  <- C,D,E,F 드라이브 같은 형식
-                string[] tTagetDirectories = Directory.GetDirectories(G_TARGETSYNC);
+                string[] tTargetDirectories = Directory.GetDirectories(G_TARGETSYNC);
 
                 string strFullPath = "";
                 string strFolderName = "";
 
-                foreach (string dir in tTagetDirectories)
+                foreach (string dir in tTargetDirectories)
                 {
                     c = 1;
                     s = 2;
                     strFullPath = dir;
                     strFolderName = GetFileName(strFullPath);
-                    TreeNode nodeDrives = new TreeNode(strFolderName.ToString(), c, s);
+                    TreeNode nodeDrives = new TreeNode(strFolderName, c, s);
                     ntnCurrentRootCollection.Add(nodeDrives);
                 }
 
@@ -315,7 +315,7 @@ namespace NAMESPACE_VIEWER_EXE
                         s = 5;
                         strFullPath = dir;
                         strFolderName = GetFileName(strFullPath);
-                        TreeNode node = new TreeNode(strFolderName.ToString(), c, s);
+                        TreeNode node = new TreeNode(strFolderName, c, s);
                         ntnCurrentRootCollection.Add(node);
                     }
                 }
@@ -372,7 +372,7 @@ namespace NAMESPACE_VIEWER_EXE
                     {
                         strFullPath = dir;
                         strFolderName = GetFileName(strFullPath);
-                        nodeFile = new TreeNode(strFolderName.ToString(), c, s);
+                        nodeFile = new TreeNode(strFolderName, c, s);
                         nodeCurrentCollection.Add(nodeFile);
                     }
                 }
@@ -587,8 +587,7 @@ namespace NAMESPACE_VIEWER_EXE
         {
             // Returns the text after the last '\'. "X\#sync\docs" gives "docs", and a path ending
             // in '\' gives an empty string.
-            string p = oPath;
-            string[] words = p.Split('\\');
+            string[] words = oPath.Split('\\');
             int last = words.Length;
 
             return words[last - 1];
@@ -618,7 +617,7 @@ namespace NAMESPACE_VIEWER_EXE
         {
             string str = "";
             // Short date and time follow the current culture.
-            str = dtDate.ToShortDateString().ToString() + " " + dtDate.ToShortTimeString().ToString();
+            str = dtDate.ToShortDateString() + " " + dtDate.ToShortTimeString();
             return str;
         }
 

@@ -29,7 +29,6 @@ namespace NAMESPACE_VIEWER_EXE
 		/// </summary>
 		public static string GetSourceFolder()
 		{
-			string text = "NONE";
 			try
 			{
 				string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.System);
@@ -48,32 +47,32 @@ namespace NAMESPACE_VIEWER_EXE
 		/// </summary>
 		public static string GetTargetFolder()
 		{
-			string text = "NONE";
-			string text2 = "NONE";
+			string oTargetDrive = "NONE";
+			string strVolumeLabel = "NONE";
 			try
 			{
 				using RegistryKey softwareKey = Registry.CurrentUser.CreateSubKey("Software");
 				using RegistryKey registryKey = softwareKey.CreateSubKey("DrariLix\\RansomShield");
-				text = registryKey.GetValue("Target Drive", "NONE").ToString().Trim();
-				if (text.Equals("NONE"))
+				oTargetDrive = registryKey.GetValue("Target Drive", "NONE").ToString().Trim();
+				if (oTargetDrive.Equals("NONE"))
 				{
 					string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.System);
-					string text3 = folderPath.Substring(0, 2);
+					string strSystemDrive = folderPath.Substring(0, 2);
 					DriveInfo[] drives = DriveInfo.GetDrives();
 					foreach (DriveInfo driveInfo in drives)
 					{
-						// Reading a label can throw on a drive that isn't ready; text2 then keeps
-						// the previous drive's label.
+						// Reading a label can throw on a drive that isn't ready; strVolumeLabel then
+						// keeps the previous drive's label.
 						try
 						{
-							text2 = driveInfo.VolumeLabel.Trim();
+							strVolumeLabel = driveInfo.VolumeLabel.Trim();
 						}
 						catch
 						{
 						}
-						if (string.Compare(text2, "HP_RECOVERY", ignoreCase: true) != 0 && driveInfo.Name.Substring(0, 2) != text3 && driveInfo.DriveType == DriveType.Fixed)
+						if (string.Compare(strVolumeLabel, "HP_RECOVERY", ignoreCase: true) != 0 && driveInfo.Name.Substring(0, 2) != strSystemDrive && driveInfo.DriveType == DriveType.Fixed)
 						{
-							text = driveInfo.Name.Substring(0, 2);
+							oTargetDrive = driveInfo.Name.Substring(0, 2);
 							try
 							{
 								// Reading free space probes the drive; if it throws, "NONE" is
@@ -82,19 +81,19 @@ namespace NAMESPACE_VIEWER_EXE
 							}
 							catch
 							{
-								text = "NONE";
+								oTargetDrive = "NONE";
 							}
-							registryKey.SetValue("Target Drive", text);
-							return text;
+							registryKey.SetValue("Target Drive", oTargetDrive);
+							return oTargetDrive;
 						}
 					}
 				}
 			}
 			catch
 			{
-				text = "NONE";
+				oTargetDrive = "NONE";
 			}
-			return text;
+			return oTargetDrive;
 		}
 
 		/// <summary>
@@ -104,31 +103,30 @@ namespace NAMESPACE_VIEWER_EXE
 		/// </summary>
 		public static string GetBackupFilter()
 		{
-			string text = "";
-			string registryCurrentUser = GetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter MSOffice");
-			string registryCurrentUser2 = GetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter HANOffice");
-			string registryCurrentUser3 = GetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter Image");
-			string registryCurrentUser4 = GetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter Append");
-			registryCurrentUser = GetCleanedFilter(registryCurrentUser.Trim());
-			registryCurrentUser2 = GetCleanedFilter(registryCurrentUser2.Trim());
-			registryCurrentUser3 = GetCleanedFilter(registryCurrentUser3.Trim());
-			registryCurrentUser4 = GetCleanedFilter(registryCurrentUser4.Trim());
-			if (registryCurrentUser == "")
+			string m_msoffice = GetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter MSOffice");
+			string m_haoffice = GetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter HANOffice");
+			string m_image = GetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter Image");
+			string m_append = GetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter Append");
+			m_msoffice = GetCleanedFilter(m_msoffice.Trim());
+			m_haoffice = GetCleanedFilter(m_haoffice.Trim());
+			m_image = GetCleanedFilter(m_image.Trim());
+			m_append = GetCleanedFilter(m_append.Trim());
+			if (m_msoffice == "")
 			{
-				registryCurrentUser = "doc;docx;ppt;pptx;xls;xlsx;";
-				SetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter MSOffice", registryCurrentUser);
+				m_msoffice = "doc;docx;ppt;pptx;xls;xlsx;";
+				SetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter MSOffice", m_msoffice);
 			}
-			if (registryCurrentUser2 == "")
+			if (m_haoffice == "")
 			{
-				registryCurrentUser2 = "hwp;show;cell;";
-				SetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter HANOffice", registryCurrentUser2);
+				m_haoffice = "hwp;show;cell;";
+				SetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter HANOffice", m_haoffice);
 			}
-			if (registryCurrentUser3 == "")
+			if (m_image == "")
 			{
-				registryCurrentUser3 = "jpg;bmp;pcx;tga;tif;";
-				SetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter Image", registryCurrentUser3);
+				m_image = "jpg;bmp;pcx;tga;tif;";
+				SetRegistryCurrentUser("Software\\DrariLix\\RansomShield", "Filter Image", m_image);
 			}
-			return registryCurrentUser + ";" + registryCurrentUser2 + ";" + registryCurrentUser3 + ";" + registryCurrentUser4;
+			return m_msoffice + ";" + m_haoffice + ";" + m_image + ";" + m_append;
 		}
 
 		/// <summary>
@@ -137,7 +135,7 @@ namespace NAMESPACE_VIEWER_EXE
 		/// </summary>
 		public static string[] GetBackupExceptFolder()
 		{
-			return new string[19]
+			return new string[]
 			{
 				"\\$Recycle.Bin",
 				"\\RECYCLER",
@@ -258,9 +256,9 @@ namespace NAMESPACE_VIEWER_EXE
 			catch
 			{
 			}
-			foreach (DirectoryInfo dir2 in directories)
+			foreach (DirectoryInfo subDir in directories)
 			{
-				DeleteEmptyDirs(dir2);
+				DeleteEmptyDirs(subDir);
 			}
 			try
 			{
@@ -312,15 +310,15 @@ namespace NAMESPACE_VIEWER_EXE
 
 		public static void CheckDeleteDirectory(string oPath)
 		{
-			bool flag = false;
+			bool tExist = false;
 			try
 			{
-				flag = Directory.Exists(oPath);
+				tExist = Directory.Exists(oPath);
 			}
 			catch
 			{
 			}
-			if (!flag)
+			if (!tExist)
 			{
 				return;
 			}
@@ -364,8 +362,8 @@ namespace NAMESPACE_VIEWER_EXE
 			try
 			{
 				using TextReader textReader = new StreamReader(oFIle);
-				string text = textReader.ReadLine().Trim();
-				result = Convert.ToInt64(text);
+				string oLine = textReader.ReadLine().Trim();
+				result = Convert.ToInt64(oLine);
 			}
 			catch
 			{
@@ -407,8 +405,8 @@ namespace NAMESPACE_VIEWER_EXE
 				SplitFullFileName(oPath, ref oDirectory, ref oFileName, ref oFileFirstName, ref oFileLastName);
 				// Strips a trailing bracketed stamp, 16 characters as in the sample literal,
 				// before decoding.
-				string text = oFileFirstName.Substring(0, oFileFirstName.Length - "[20150407104059]".Length);
-				result = ModuleCrypt.Base64Decoding(text) + "." + ModuleCrypt.Base64Decoding(oFileLastName);
+				string base64Name = oFileFirstName.Substring(0, oFileFirstName.Length - "[20150407104059]".Length);
+				result = ModuleCrypt.Base64Decoding(base64Name) + "." + ModuleCrypt.Base64Decoding(oFileLastName);
 			}
 			catch
 			{
@@ -422,35 +420,35 @@ namespace NAMESPACE_VIEWER_EXE
 		/// </summary>
 		public static void SplitFullFileName(string oPath, ref string oDirectory, ref string oFileName, ref string oFileFirstName, ref string oFileLastName)
 		{
-			string text = "";
-			string text2 = "";
-			string text3 = "";
-			string text4 = "";
+			string tDirectory = "";
+			string tFileName = "";
+			string tFileFirstName = "";
+			string tFileLastName = "";
 			try
 			{
-				int num = oPath.LastIndexOf('\\');
-				text = ((num == -1) ? "" : oPath.Substring(0, num));
-				text2 = oPath.Substring(num + 1);
-				num = text2.LastIndexOf('.');
-				if (num == -1)
+				int tPosition = oPath.LastIndexOf('\\');
+				tDirectory = ((tPosition == -1) ? "" : oPath.Substring(0, tPosition));
+				tFileName = oPath.Substring(tPosition + 1);
+				tPosition = tFileName.LastIndexOf('.');
+				if (tPosition == -1)
 				{
-					text3 = text2;
-					text4 = "";
+					tFileFirstName = tFileName;
+					tFileLastName = "";
 				}
 				else
 				{
-					text3 = text2.Substring(0, num);
-					text4 = text2.Substring(num + 1);
+					tFileFirstName = tFileName.Substring(0, tPosition);
+					tFileLastName = tFileName.Substring(tPosition + 1);
 				}
-				oDirectory = text;
-				oFileName = text2;
-				oFileFirstName = text3;
-				oFileLastName = text4;
+				oDirectory = tDirectory;
+				oFileName = tFileName;
+				oFileFirstName = tFileFirstName;
+				oFileLastName = tFileLastName;
 			}
 			catch
 			{
 				oDirectory = "";
-				oFileName = text2;
+				oFileName = tFileName;
 				oFileFirstName = "";
 				oFileLastName = "";
 			}
@@ -460,21 +458,21 @@ namespace NAMESPACE_VIEWER_EXE
 		{
 			try
 			{
-				int num = oFileName.LastIndexOf('.');
-				string value;
-				string value2;
-				if (num == -1)
+				int tPosition = oFileName.LastIndexOf('.');
+				string tFileFirstName;
+				string tFileLastName;
+				if (tPosition == -1)
 				{
-					value = oFileName;
-					value2 = "";
+					tFileFirstName = oFileName;
+					tFileLastName = "";
 				}
 				else
 				{
-					value = oFileName.Substring(0, num);
-					value2 = oFileName.Substring(num + 1);
+					tFileFirstName = oFileName.Substring(0, tPosition);
+					tFileLastName = oFileName.Substring(tPosition + 1);
 				}
-				oFileFirstName = value;
-				oFileLastName = value2;
+				oFileFirstName = tFileFirstName;
+				oFileLastName = tFileLastName;
 			}
 			catch
 			{

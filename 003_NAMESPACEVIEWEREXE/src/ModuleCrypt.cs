@@ -16,8 +16,8 @@ namespace NAMESPACE_VIEWER_EXE
 		{
 			try
 			{
-				Encoding utF = Encoding.UTF8;
-				byte[] bytes = utF.GetBytes(oEncodingText);
+				Encoding encoding = Encoding.UTF8;
+				byte[] bytes = encoding.GetBytes(oEncodingText);
 				string text = Convert.ToBase64String(bytes);
 				return text.Replace("/", "^_^");
 			}
@@ -36,12 +36,10 @@ namespace NAMESPACE_VIEWER_EXE
 		{
 			try
 			{
-				Encoding utF = Encoding.UTF8;
-				string text = oDecodingText;
-				text = text.Replace("^_^", "/");
+				Encoding encoding = Encoding.UTF8;
+				string text = oDecodingText.Replace("^_^", "/");
 				byte[] bytes = Convert.FromBase64String(text);
-				string @string = utF.GetString(bytes);
-				return @string;
+				return encoding.GetString(bytes);
 			}
 			catch (Exception ex)
 			{
@@ -66,16 +64,16 @@ namespace NAMESPACE_VIEWER_EXE
 				symmetricAlgorithm.Key = deriveBytes.GetBytes(symmetricAlgorithm.KeySize >> 3);
 				symmetricAlgorithm.IV = deriveBytes.GetBytes(symmetricAlgorithm.BlockSize >> 3);
 				symmetricAlgorithm.Mode = CipherMode.CBC;
-				using FileStream fileStream = new FileStream(destPath, FileMode.Create);
-				using ICryptoTransform cryptoTransform = symmetricAlgorithm.CreateEncryptor();
-				using CryptoStream stream = new CryptoStream(fileStream, cryptoTransform, CryptoStreamMode.Write);
-				using FileStream fileStream2 = new FileStream(srcPath, FileMode.Open, FileAccess.Read);
+				using FileStream destStream = new FileStream(destPath, FileMode.Create);
+				using ICryptoTransform encryptor = symmetricAlgorithm.CreateEncryptor();
+				using CryptoStream cryptoStream = new CryptoStream(destStream, encryptor, CryptoStreamMode.Write);
+				using FileStream srcStream = new FileStream(srcPath, FileMode.Open, FileAccess.Read);
 				// The CryptoStream is disposed before the destination stream, so the final padded
 				// block is written.
 				int value;
-				while ((value = fileStream2.ReadByte()) != -1)
+				while ((value = srcStream.ReadByte()) != -1)
 				{
-					stream.WriteByte((byte)value);
+					cryptoStream.WriteByte((byte)value);
 				}
 			}
 		}
@@ -94,14 +92,14 @@ namespace NAMESPACE_VIEWER_EXE
 				symmetricAlgorithm.Key = deriveBytes.GetBytes(symmetricAlgorithm.KeySize >> 3);
 				symmetricAlgorithm.IV = deriveBytes.GetBytes(symmetricAlgorithm.BlockSize >> 3);
 				symmetricAlgorithm.Mode = CipherMode.CBC;
-				using FileStream fileStream = new FileStream(srcPath, FileMode.Open, FileAccess.Read);
-				using FileStream fileStream2 = new FileStream(destPath, FileMode.Create);
-				using ICryptoTransform cryptoTransform = symmetricAlgorithm.CreateDecryptor();
-				using CryptoStream stream = new CryptoStream(fileStream, cryptoTransform, CryptoStreamMode.Read);
+				using FileStream srcStream = new FileStream(srcPath, FileMode.Open, FileAccess.Read);
+				using FileStream destStream = new FileStream(destPath, FileMode.Create);
+				using ICryptoTransform decryptor = symmetricAlgorithm.CreateDecryptor();
+				using CryptoStream cryptoStream = new CryptoStream(srcStream, decryptor, CryptoStreamMode.Read);
 				int value;
-				while ((value = stream.ReadByte()) != -1)
+				while ((value = cryptoStream.ReadByte()) != -1)
 				{
-					fileStream2.WriteByte((byte)value);
+					destStream.WriteByte((byte)value);
 				}
 			}
 		}

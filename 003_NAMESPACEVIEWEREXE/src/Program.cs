@@ -41,12 +41,12 @@ namespace NAMESPACE_VIEWER_EXE
 			}
 			// A second instance instead brings up an existing window under either title, by
 			// minimizing it and then restoring it.
-			IntPtr intPtr = NativeMethods.FindWindow(null, "데이터 뷰어 - 스케줄백업");
-			NativeMethods.ShowWindowAsync(intPtr, NativeMethods.SW_SHOWMINNOACTIVE);
-			NativeMethods.ShowWindowAsync(intPtr, NativeMethods.SW_RESTORE);
-			intPtr = NativeMethods.FindWindow(null, "데이터 뷰어 - 실시간백업");
-			NativeMethods.ShowWindowAsync(intPtr, NativeMethods.SW_SHOWMINNOACTIVE);
-			NativeMethods.ShowWindowAsync(intPtr, NativeMethods.SW_RESTORE);
+			IntPtr handle = NativeMethods.FindWindow(null, "데이터 뷰어 - 스케줄백업");
+			NativeMethods.ShowWindowAsync(handle, NativeMethods.SW_SHOWMINNOACTIVE);
+			NativeMethods.ShowWindowAsync(handle, NativeMethods.SW_RESTORE);
+			handle = NativeMethods.FindWindow(null, "데이터 뷰어 - 실시간백업");
+			NativeMethods.ShowWindowAsync(handle, NativeMethods.SW_SHOWMINNOACTIVE);
+			NativeMethods.ShowWindowAsync(handle, NativeMethods.SW_RESTORE);
 		}
 	}
 }

@@ -23,14 +23,14 @@ namespace NAMESPACE_VIEWER_EXE
 				brush?.Dispose();
 				brush = new SolidBrush(ForeColor);
 			}
-			Rectangle rectangle = new Rectangle(0, 0, base.Width, base.Height);
+			Rectangle rectangle = new Rectangle(0, 0, Width, Height);
 			if (ProgressBarRenderer.IsSupported)
 			{
 				ProgressBarRenderer.DrawHorizontalBar(e.Graphics, rectangle);
 			}
 			// Fill width is proportional to Value/Maximum and inset 2 px per side; e.g. width 204
 			// at half progress gives 102 - 4 = 98.
-			rectangle.Width = (int)(rectangle.Width * ((double)base.Value / (double)base.Maximum)) - 4;
+			rectangle.Width = (int)(rectangle.Width * ((double)Value / Maximum)) - 4;
 			rectangle.Height -= 4;
 			e.Graphics.FillRectangle(brush, 2, 2, rectangle.Width, rectangle.Height);
 		}
