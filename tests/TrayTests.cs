@@ -77,7 +77,7 @@ namespace DataBackup.Tests
 
                 Assert.True(notification.terminator);
                 Assert.False(notification.G_FILEWATCHER.EnableRaisingEvents);
-                foreach (string thread in new[] { "createthread", "changehread", "renamethread" })
+                foreach (string thread in new[] { "createthread", "changethread", "renamethread" })
                 {
                     Assert.True(((Thread)Get(notification, thread)).Join(3000), thread);
                 }

@@ -43,28 +43,28 @@ namespace NAMESPACE_TRAY_EXE
             try
             {
                 string sTargetPath = "";
-                string sDrive = "", sDirectory = "", sName = "", sExtension = "";
+                string sDirectory = "", sFileName = "", sName = "", sExtension = "";
 
                 string sTargetTempFileName = G_FILE.Replace(G_SOURCE_DRIVE, G_TARGETSYNC);
-                Module.SplitFullFileName(sTargetTempFileName, ref sDrive, ref sDirectory, ref sName, ref sExtension);
-                sTargetPath = sDrive + @"\" + ModuleCrypt.Base64Encoding(sName) + "." + ModuleCrypt.Base64Encoding(sExtension);
+                Module.SplitFullFileName(sTargetTempFileName, ref sDirectory, ref sFileName, ref sName, ref sExtension);
+                sTargetPath = sDirectory + @"\" + ModuleCrypt.Base64Encoding(sName) + "." + ModuleCrypt.Base64Encoding(sExtension);
 
                 if (File.Exists(sTargetPath) == true)
                 {
                     string sVersionFileName = G_FILE.Replace(G_SOURCE_DRIVE, G_TARGETVER);
-                    Module.SplitFullFileName(sVersionFileName, ref sDrive, ref sDirectory, ref sName, ref sExtension);
-                    Module.CreateDirectory(sDrive);
+                    Module.SplitFullFileName(sVersionFileName, ref sDirectory, ref sFileName, ref sName, ref sExtension);
+                    Module.CreateDirectory(sDirectory);
 
                     try
                     {
-                        string sMoveFilePath = sDrive + @"\" + ModuleCrypt.Base64Encoding(sName) + DateTime.Now.ToString("[yyyyMMddHHmmss]") + "." + ModuleCrypt.Base64Encoding(sExtension);
+                        string sMoveFilePath = sDirectory + @"\" + ModuleCrypt.Base64Encoding(sName) + DateTime.Now.ToString("[yyyyMMddHHmmss]") + "." + ModuleCrypt.Base64Encoding(sExtension);
                         File.Move(sTargetPath, sMoveFilePath);
                         File.Move(sTargetPath + ".inf", sMoveFilePath + ".inf");
                         AppLog.Instance().setLogLine("File move " + sTargetPath + " to " + sMoveFilePath);
 
-                        if (Directory.Exists(sDrive))
+                        if (Directory.Exists(sDirectory))
                         {
-                            CleanVersionData(sDrive, ModuleCrypt.Base64Encoding(sName), ModuleCrypt.Base64Encoding(sExtension));
+                            CleanVersionData(sDirectory, ModuleCrypt.Base64Encoding(sName), ModuleCrypt.Base64Encoding(sExtension));
                         }
                     }
                     catch
@@ -73,12 +73,12 @@ namespace NAMESPACE_TRAY_EXE
                 }
 
 
-                Module.SplitFullFileName(sTargetTempFileName, ref sDrive, ref sDirectory, ref sName, ref sExtension);
+                Module.SplitFullFileName(sTargetTempFileName, ref sDirectory, ref sFileName, ref sName, ref sExtension);
 
-                Module.CreateDirectory(sDrive);
+                Module.CreateDirectory(sDirectory);
                 try
                 {
-                    sTargetPath = sDrive + @"\" + ModuleCrypt.Base64Encoding(sName) + "." + ModuleCrypt.Base64Encoding(sExtension);
+                    sTargetPath = sDirectory + @"\" + ModuleCrypt.Base64Encoding(sName) + "." + ModuleCrypt.Base64Encoding(sExtension);
                     AppLog.Instance().setLogLine("File backup " + sTargetPath);
 
                     Module.DeleteFile(G_TEMP_FILE);

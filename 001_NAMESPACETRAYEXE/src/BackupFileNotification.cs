@@ -36,7 +36,7 @@ namespace NAMESPACE_TRAY_EXE
 		public Queue G_QUEUE_TEMP = new Queue();		
 		
 		private Thread createthread;
-		private Thread changehread;
+		private Thread changethread;
 		private Thread renamethread;
 		
 		public bool check = false;
@@ -51,8 +51,8 @@ namespace NAMESPACE_TRAY_EXE
 			createthread = new Thread(new ThreadStart(startCreatedThread));
 		  	createthread.Start();		  
 		  
-		  	changehread = new Thread(new ThreadStart(startChangedThread));
-		    changehread.Start();		  
+		  	changethread = new Thread(new ThreadStart(startChangedThread));
+		    changethread.Start();		  
 		  
 		    renamethread = new Thread(new ThreadStart(startRenamedThread));
 		    renamethread.Start();						
@@ -153,7 +153,7 @@ namespace NAMESPACE_TRAY_EXE
 		          
 			String FilePath="";
 			// Each worker thread keeps its own name, folder and extension text.
-			string g_tempStr = "";
+			string tempText = "";
 			
 			int tempIndex;						
 				
@@ -185,26 +185,26 @@ namespace NAMESPACE_TRAY_EXE
 			    FilePath = e.FullPath;
 			    try {
 
-					g_tempStr = Path.GetFileName(FilePath);			
+					tempText = Path.GetFileName(FilePath);			
 					// Names whose first character is ~, {, $, ! or # are treated as temporary and
 					// never queued. The continue inside the try moves straight to the next queued
 					// event.
-					if(g_tempStr.IndexOf("~") == 0 || 
-			           g_tempStr.IndexOf("{") == 0 || 
-			           g_tempStr.IndexOf("$") == 0 || 
-			           g_tempStr.IndexOf("!") == 0 || 
-			           g_tempStr.IndexOf("#") == 0 )
+					if(tempText.IndexOf("~") == 0 || 
+			           tempText.IndexOf("{") == 0 || 
+			           tempText.IndexOf("$") == 0 || 
+			           tempText.IndexOf("!") == 0 || 
+			           tempText.IndexOf("#") == 0 )
 					{
 						continue;
 					}
 			    
 			    	tempIndex = -1;
 			    
-				   	g_tempStr = Path.GetDirectoryName(FilePath);
+				   	tempText = Path.GetDirectoryName(FilePath);
 				   
 				    foreach( string tempstr in G_EXCEPTLIST )
 				    {
-				   		tempIndex = g_tempStr.IndexOf(tempstr,System.StringComparison.OrdinalIgnoreCase);
+				   		tempIndex = tempText.IndexOf(tempstr,System.StringComparison.OrdinalIgnoreCase);
 				   		if (tempIndex >= 0) break;
 				   	}
 				   	if (tempIndex >= 0)
@@ -213,11 +213,11 @@ namespace NAMESPACE_TRAY_EXE
 				   	}
 				   
 				   	
-				   	g_tempStr = Path.GetExtension(FilePath) ;
+				   	tempText = Path.GetExtension(FilePath) ;
 				   	// The dot is stripped so ".docx" becomes "docx" before the search. A file with
 				   	// no extension gives an empty string, and the Length check then skips it.
-				   	g_tempStr = g_tempStr.Replace(".","");
-				   	if( g_tempStr.Length > 0 && G_FILTER.IndexOf(";" + g_tempStr + ";",System.StringComparison.OrdinalIgnoreCase) != -1)
+				   	tempText = tempText.Replace(".","");
+				   	if( tempText.Length > 0 && G_FILTER.IndexOf(";" + tempText + ";",System.StringComparison.OrdinalIgnoreCase) != -1)
 				   	{   	
 					    AppLog.Instance().setLogLine( "OnChange: " + e.FullPath );
 					    	
@@ -269,7 +269,7 @@ namespace NAMESPACE_TRAY_EXE
 		    FileSystemEventArgs e = null;	
 		    
 			String FilePath="";
-			string g_tempStr = "";
+			string tempText = "";
 			
 			int tempIndex;				
 				
@@ -309,22 +309,22 @@ namespace NAMESPACE_TRAY_EXE
 			    	FilePath = e.FullPath;
 			    	try {
 
-				   	g_tempStr = Path.GetFileName(FilePath);			
-				   	if(g_tempStr.IndexOf("~") == 0 || 
-				           g_tempStr.IndexOf("{") == 0 || 
-				           g_tempStr.IndexOf("$") == 0 || 
-				           g_tempStr.IndexOf("!") == 0 || 
-				           g_tempStr.IndexOf("#") == 0 )
+				   	tempText = Path.GetFileName(FilePath);			
+				   	if(tempText.IndexOf("~") == 0 || 
+				           tempText.IndexOf("{") == 0 || 
+				           tempText.IndexOf("$") == 0 || 
+				           tempText.IndexOf("!") == 0 || 
+				           tempText.IndexOf("#") == 0 )
 					{
 						continue;
 					}			   
 
 				   	tempIndex = -1;
 
-				   	g_tempStr = Path.GetDirectoryName(FilePath);				   	
+				   	tempText = Path.GetDirectoryName(FilePath);				   	
 				    foreach( string tempstr in G_EXCEPTLIST )
 				    {
-				     	tempIndex = g_tempStr.IndexOf(tempstr,System.StringComparison.OrdinalIgnoreCase);
+				     	tempIndex = tempText.IndexOf(tempstr,System.StringComparison.OrdinalIgnoreCase);
 				     	if (tempIndex >= 0) break;
 			   	    }
 			   	    if (tempIndex >= 0)
@@ -332,10 +332,10 @@ namespace NAMESPACE_TRAY_EXE
 			   	    	continue;
 			   	    }
 				   	
-				   	g_tempStr = Path.GetExtension(FilePath) ;			
-				   	g_tempStr = g_tempStr.Replace(".","");				   	
+				   	tempText = Path.GetExtension(FilePath) ;			
+				   	tempText = tempText.Replace(".","");				   	
 				   	
-				    if(g_tempStr.Length > 0 && G_FILTER.IndexOf(";" + g_tempStr + ";",System.StringComparison.OrdinalIgnoreCase) != -1)
+				    if(tempText.Length > 0 && G_FILTER.IndexOf(";" + tempText + ";",System.StringComparison.OrdinalIgnoreCase) != -1)
 					{
 					    AppLog.Instance().setLogLine( "OnCreated : " + e.FullPath );
 				    	lock( G_QUEUE )
@@ -394,7 +394,7 @@ namespace NAMESPACE_TRAY_EXE
 		    String newbackupPath;		    
 		    
 			String FilePath = "";
-			string g_tempStr = "";
+			string tempText = "";
 				
 			int tempIndex;								
 			
@@ -450,24 +450,24 @@ namespace NAMESPACE_TRAY_EXE
 			    	try {
 			    	// Renamed files go through the same name, extension and queue rules as created
 			    	// and changed files. The new path is what gets queued.
-			    	g_tempStr = Path.GetFileName(FilePath);			
+			    	tempText = Path.GetFileName(FilePath);			
 
-				   	if(g_tempStr.IndexOf("~") == 0 || 
-				           g_tempStr.IndexOf("{") == 0 || 
-				           g_tempStr.IndexOf("$") == 0 || 
-				           g_tempStr.IndexOf("!") == 0 || 
-				           g_tempStr.IndexOf("#") == 0 )
+				   	if(tempText.IndexOf("~") == 0 || 
+				           tempText.IndexOf("{") == 0 || 
+				           tempText.IndexOf("$") == 0 || 
+				           tempText.IndexOf("!") == 0 || 
+				           tempText.IndexOf("#") == 0 )
 					{
 						continue;
 					}				   
 
 			    	tempIndex = -1;
 			    
-				   	g_tempStr = Path.GetDirectoryName(FilePath);
+				   	tempText = Path.GetDirectoryName(FilePath);
 				   
 				    foreach( string str in G_EXCEPTLIST )
 				    {
-				   		tempIndex = g_tempStr.IndexOf(str,System.StringComparison.OrdinalIgnoreCase);
+				   		tempIndex = tempText.IndexOf(str,System.StringComparison.OrdinalIgnoreCase);
 				   		if (tempIndex >= 0) break;
 				   	}
 				   	if (tempIndex >= 0)
@@ -475,9 +475,9 @@ namespace NAMESPACE_TRAY_EXE
 				   		continue;
 				   	}
 
-				   	g_tempStr = Path.GetExtension(FilePath) ;
-				   	g_tempStr = g_tempStr.Replace(".","");
-				  	if( g_tempStr.Length > 0 && G_FILTER.IndexOf(";" + g_tempStr + ";",System.StringComparison.OrdinalIgnoreCase) != -1)
+				   	tempText = Path.GetExtension(FilePath) ;
+				   	tempText = tempText.Replace(".","");
+				  	if( tempText.Length > 0 && G_FILTER.IndexOf(";" + tempText + ";",System.StringComparison.OrdinalIgnoreCase) != -1)
 				  	{				  			
 					    AppLog.Instance().setLogLine( "OnRenamed : " + e.FullPath );
 					    		

@@ -75,7 +75,6 @@ namespace NAMESPACE_TRAY_EXE
 		
 		public static string[] GetBackupExceptFolder()
 		{
-			string[] oArray = null;
 			string[] tArray = {
 				"\\$Recycle.Bin",
 				"\\RECYCLER",
@@ -97,8 +96,7 @@ namespace NAMESPACE_TRAY_EXE
 				"\\TEMP",
 				"\\tmp"
 			};
-			oArray = tArray;
-			return oArray;
+			return tArray;
 		}
 		
 		public static string GetRegistryCurrentUser(string oKey, string oName)
@@ -360,7 +358,6 @@ namespace NAMESPACE_TRAY_EXE
 			{
 				DriveInfo tDriveInfo = new DriveInfo(tTargetDrive);
 				// Bytes are converted to GiB: 1073741824 bytes gives 1.0.
-				double aTotalSize = tDriveInfo.TotalSize / 1024d / 1024d / 1024d;
 				double aFreeSize = tDriveInfo.TotalFreeSpace / 1024d / 1024d / 1024d;
 				if (aFreeSize >= 5)
 				{
@@ -378,7 +375,6 @@ namespace NAMESPACE_TRAY_EXE
 				// The DriveInfo constructor and the size queries throw on an invalid or not-ready
 				// drive, and that case gives false.
 				DriveInfo tDriveInfo = new DriveInfo(tTargetDrive);
-				double aTotalSize = tDriveInfo.TotalSize / 1024d / 1024d / 1024d;
 				double aFreeSize = tDriveInfo.TotalFreeSpace / 1024d / 1024d / 1024d;
 				if (aFreeSize >= tMinSize)
 				{

@@ -90,14 +90,14 @@ namespace NAMESPACE_TRAY_EXE
 					{
 						// Disposing the CryptoStream writes the final padded block. If it is not
 						// disposed, the output is truncated.
-						using(CryptoStream destCryptoCryptoStream = new CryptoStream(destStream,encryptor, CryptoStreamMode.Write))
+						using(CryptoStream cryptoStream = new CryptoStream(destStream,encryptor, CryptoStreamMode.Write))
 						{
 							using(FileStream srcFileStream = new FileStream(srcPath, FileMode.Open, FileAccess.Read))
 							{
 								int data;
 								while ((data = srcFileStream.ReadByte()) != -1)
 								{
-									destCryptoCryptoStream.WriteByte((byte)data);
+									cryptoStream.WriteByte((byte)data);
 								}
 							}
 						}
@@ -126,10 +126,10 @@ namespace NAMESPACE_TRAY_EXE
 						{
 							// With a wrong key or salt, the padding check usually throws on the
 							// final block, and destPath is then left partly written.
-							using (CryptoStream destCryptoCryptoStream = new CryptoStream(srcStream,decryptor, CryptoStreamMode.Read))
+							using (CryptoStream cryptoStream = new CryptoStream(srcStream,decryptor, CryptoStreamMode.Read))
 							{
 								int data;
-								while ((data = destCryptoCryptoStream.ReadByte()) != -1)
+								while ((data = cryptoStream.ReadByte()) != -1)
 								{
 									destStream.WriteByte((byte)data);
 								}
