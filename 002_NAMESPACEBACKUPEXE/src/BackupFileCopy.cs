@@ -32,31 +32,31 @@ public class BackupFileCopy
         {
             try
             {
-                string vTargetDir = "";
+                string vTargetPath = "";
 
-                string vDrive = "";
-                string vDir = "";
-                string vFilename = "";
+                string vDirectory = "";
+                string vFileName = "";
+                string vName = "";
                 string vExt = "";
 
-                Module.SplitFileName(this.G_TARGET_FILE, ref vDrive, ref vDir, ref vFilename, ref vExt);
+                Module.SplitFileName(this.G_TARGET_FILE, ref vDirectory, ref vFileName, ref vName, ref vExt);
 
-                vTargetDir = vDrive + @"\" + ModuleCrypt.Base64Encoding(vFilename) + "." + ModuleCrypt.Base64Encoding(vExt);
+                vTargetPath = vDirectory + @"\" + ModuleCrypt.Base64Encoding(vName) + "." + ModuleCrypt.Base64Encoding(vExt);
 
-                if (System.IO.File.Exists(vTargetDir))
+                if (System.IO.File.Exists(vTargetPath))
                 {
-                    FileInfo G_info = new FileInfo(this.G_SOURCE_FILE);
+                    FileInfo vInfo = new FileInfo(this.G_SOURCE_FILE);
 
-                    long vSourceFileSize = G_info.Length;
-                    long vTargetFileSize = Module.GetFileSizeFromInfoFile(vTargetDir + ".inf");
+                    long vSourceFileSize = vInfo.Length;
+                    long vTargetFileSize = Module.GetFileSizeFromInfoFile(vTargetPath + ".inf");
 
                     if (vSourceFileSize != vTargetFileSize)
                     {
                         Module.DeleteFile(this.G_TEMP_FILE);
                         Module.CopyFile(this.G_SOURCE_FILE, this.G_TEMP_FILE, true);
-                        ModuleCrypt.Base128EncryptFile(this.G_TEMP_FILE, vTargetDir, "password", 12345678);
+                        ModuleCrypt.Base128EncryptFile(this.G_TEMP_FILE, vTargetPath, "password", 12345678);
                         Module.DeleteFile(this.G_TEMP_FILE);
-                        System.IO.File.WriteAllText(vTargetDir + ".inf", G_info.Length.ToString());
+                        System.IO.File.WriteAllText(vTargetPath + ".inf", vInfo.Length.ToString());
                     }
                 }
                 else
@@ -72,12 +72,12 @@ public class BackupFileCopy
                         return;
                     }
 
-                    ModuleCrypt.Base128EncryptFile(this.G_TEMP_FILE, vTargetDir, "password", 12345678);
+                    ModuleCrypt.Base128EncryptFile(this.G_TEMP_FILE, vTargetPath, "password", 12345678);
 
                     Module.DeleteFile(this.G_TEMP_FILE);
 
-                    FileInfo G_info = new FileInfo(this.G_SOURCE_FILE);
-                    System.IO.File.WriteAllText(vTargetDir + ".inf", G_info.Length.ToString());
+                    FileInfo vInfo = new FileInfo(this.G_SOURCE_FILE);
+                    System.IO.File.WriteAllText(vTargetPath + ".inf", vInfo.Length.ToString());
                 }
             }
             catch

@@ -456,9 +456,9 @@ namespace NAMESPACE_BACKUP_EXE
 					// -- 소스폴더명으로 타겟폴더명 구하기
 					string tSourceFolder = System.IO.Path.GetFileName(oFolder);
 					// Target folders mirror the source folder names one level at a time.
-					string tTagetFolder  = System.IO.Path.Combine(targetfolder, tSourceFolder);
+					string tTargetFolder  = System.IO.Path.Combine(targetfolder, tSourceFolder);
 
-                    StartBackupFolder(oFolder, tTagetFolder, filter, oOldTotalCount);
+                    StartBackupFolder(oFolder, tTargetFolder, filter, oOldTotalCount);
                 }
 			}
 			catch (Exception)
@@ -467,7 +467,7 @@ namespace NAMESPACE_BACKUP_EXE
 		}
 		#endregion
 
-		#region get Special Forlder
+		#region get Special Folder
 		private void GetSpecialFolder()
 		{
 			PATH_FAVORITE = System.Environment.GetFolderPath(Environment.SpecialFolder.Favorites);
@@ -475,7 +475,7 @@ namespace NAMESPACE_BACKUP_EXE
 		}
 		#endregion
 
-        #region Get System Forlder
+        #region Get System Folder
         private string GetSystemFolder()
         {
             string oFolder = "NONE";
@@ -615,10 +615,7 @@ namespace NAMESPACE_BACKUP_EXE
 		#region Code of Button
 		private void btnStop_Click(object sender, EventArgs e)
 		{
-            string strMessage = "";
-            {
-                strMessage = "스케줄 백업 진행 중 입니다.\r\n 백업 작업을 취소 하시겠습니까?";
-            }
+            string strMessage = "스케줄 백업 진행 중 입니다.\r\n 백업 작업을 취소 하시겠습니까?";
             if (DialogResult.No == MessageBox.Show(strMessage, "알림 메시지", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
 			{
 				return;

@@ -104,8 +104,6 @@ namespace NAMESPACE_BACKUP_EXE
         /// </summary>
         public static string[] GetBackupExceptFolder()
         {
-            string[] ret = null;
-
             //\HNC\퍼펙트Update 업데이트 파일 시간이 제멋대로다
 
             string[] str_exceptfolder;
@@ -118,8 +116,7 @@ namespace NAMESPACE_BACKUP_EXE
 									  ,".tmp", "\\TEMP", "\\tmp"
 									  
 										};
-            ret = str_exceptfolder;
-            return ret;
+            return str_exceptfolder;
         }
 
         #endregion
@@ -243,7 +240,7 @@ namespace NAMESPACE_BACKUP_EXE
         /// </summary>
         public static long GetFileSizeFromInfoFile(string oFIle)
         {
-            Int64 oRet = (Int64)(-1);
+            Int64 oRet = -1;
 
 
             if (!File.Exists(oFIle)) return oRet;
@@ -324,44 +321,44 @@ namespace NAMESPACE_BACKUP_EXE
         /// </summary>
         public static void SplitFileName(string oPath, ref string oDirectory, ref string oFileName, ref string oFileFirstName, ref string oFileLastName)
         {
-            int oMaxLength;
+            int tPosition;
             
 
-            string oPath1 = "";
-            string oFileName1 = "";
-            string oTitle1 = "";
-            string oExt1 = "";
+            string tDirectory = "";
+            string tFileName = "";
+            string tFileFirstName = "";
+            string tFileLastName = "";
 
             try
             {
-                oMaxLength = oPath.LastIndexOf('\\');
+                tPosition = oPath.LastIndexOf('\\');
 
-                oPath1 = oPath.Substring(0, oMaxLength);
-                oFileName1 = oPath.Substring(oMaxLength + 1);
+                tDirectory = oPath.Substring(0, tPosition);
+                tFileName = oPath.Substring(tPosition + 1);
 
-                oMaxLength = oFileName1.LastIndexOf('.');
+                tPosition = tFileName.LastIndexOf('.');
 
-                if (oMaxLength == -1)
+                if (tPosition == -1)
                 {
-                    oTitle1 = oFileName1;
-                    oExt1 = "";
+                    tFileFirstName = tFileName;
+                    tFileLastName = "";
                 }
                 else
                 {
-                    oTitle1 = oFileName1.Substring(0, oMaxLength);
-                    oExt1 = oFileName1.Substring(oMaxLength + 1);
+                    tFileFirstName = tFileName.Substring(0, tPosition);
+                    tFileLastName = tFileName.Substring(tPosition + 1);
                 }
 
-                oDirectory = oPath1;
-                oFileName = oFileName1;
+                oDirectory = tDirectory;
+                oFileName = tFileName;
 
-                oFileFirstName = oTitle1;
-                oFileLastName = oExt1;
+                oFileFirstName = tFileFirstName;
+                oFileLastName = tFileLastName;
             }
             catch
             {
                 oDirectory = "";
-                oFileName = oFileName1;
+                oFileName = tFileName;
 
                 oFileFirstName = "";
                 oFileLastName = "";
